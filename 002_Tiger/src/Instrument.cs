@@ -6,9 +6,7 @@ using System.IO;
 using System.Threading;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using Classes;
 
-using Language = Localisation.Language;
 
 namespace Tiger
 {

@@ -235,7 +235,9 @@ namespace Tiger
 		public enum FeatureId
 		{
 			FY, LO, SV, HS, DL, SY, SL, ML, TS,
-			M0, M1, M2, M3, M4
+			M0, M1, M2, M3, M4,
+			Datalogging, Health_and_Safety, HAndS, ProHAndS,
+			Sample, Industrial, Retail, Tactical, STEL
 		}
 
 		public bool FeatureEnabled(FeatureId featureId)

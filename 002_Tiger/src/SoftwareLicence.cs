@@ -261,7 +261,9 @@ namespace Tiger
 
 		public enum FeatureId
 		{
-			FY, LO, SV
+			FY, LO, SV,
+			Incorrect_Model_Code, InstrumentWrites, FieldService, CIT_Copy_Gas_Table_OFF,
+			SingleGas, IRN_Feature_Management, LEVEL
 		}
 
 		public bool FeatureEnabled(FeatureId featureId)
