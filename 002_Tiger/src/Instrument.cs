@@ -37,6 +37,14 @@ namespace Tiger
 			}
 		}
 
+		/// <summary>
+		/// True while a command thread runs. Unlike IsBusy it shows no message, so it suits polling.
+		/// </summary>
+		public bool CommandRunning
+		{
+			get { return _CommandThread != null; }
+		}
+
 		public string SerialNo
 		{
 			get

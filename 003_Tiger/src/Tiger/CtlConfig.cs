@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.IO;
 using Configuration;
 using log4net;
-using Language;
 using System.Threading;
 
 

@@ -208,7 +208,6 @@ namespace Tiger
                         // hide the DateTime and Reading columns
                         if (col.Name == "DateTime" || col.Name == "Reading")
                         {
-                            col.Width = 0;
                             col.Visible = false;
                         }
                     }

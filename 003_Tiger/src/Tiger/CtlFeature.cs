@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Text;
 using Configuration;
-using Language;
 using T1ControlLib;
 
 namespace Tiger
@@ -108,7 +107,7 @@ namespace Tiger
                 byte[] licenceBytes = new ASCIIEncoding().GetBytes(fuArgs.LicenceFile);
                 // The licence text is sent as ASCII bytes, so any non-ASCII character becomes '?'.
                 // A negative return means failure; zero or more means success.
-                if (((returnVal = T1Lib.T1Dll.FeatureWrite(licenceBytes, licenceBytes.Length)) < 0))
+                if (((returnVal = T1Dll.FeatureWrite(licenceBytes, licenceBytes.Length)) < 0))
                 {
                     CubMessageBox.Show(Language.There_was_a_problem_writing_to_the_instrument, Application.ProductName);
                 }

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using T1Lib;
 using T1ControlLib;
-using TigerInstrument;
 
 using Configuration;
 using log4net;

@@ -6,7 +6,7 @@ using System.Net;
 using System.Xml;
 
 
-using Tiger.Configuration;
+using Configuration;
 
 namespace Tiger
 {
@@ -343,16 +343,22 @@ namespace Tiger
 			}
 		}
 
-		private bool SaveUpgrade()   // save downloaded file into firmware upgrade dir
+		private bool SaveUpgrade()
 		{
-			_filename = Path.GetFileName(url);
+			_filename = SaveUpgrade(url, release, notes);
+			return _filename != "";
+		}
+
+		internal static string SaveUpgrade(string url, string release, string notes)   // save downloaded file into firmware upgrade dir
+		{
+			string _filename = Path.GetFileName(url);
 			string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), _filename);
 			if (File.Exists(file))
 			{
 				FileInfo info = new FileInfo(file);
 				if (info.Length == 0)
 				{
-					return false;
+					return "";
 				}
 				string dir = ReleaseFolder(release);
 				if (!Directory.Exists(dir))
@@ -373,10 +379,9 @@ namespace Tiger
 				StreamWriter i = new StreamWriter(fileTo);
 				i.Write(_filename);
 				i.Close();
-				return true;
+				return _filename;
 			}
-			_filename = "";
-			return false;
+			return "";
 		}
 
 		private void listView1_SelectedIndexChanged(object sender, EventArgs e)

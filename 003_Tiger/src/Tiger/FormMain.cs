@@ -1702,7 +1702,7 @@ namespace Tiger
             {
                 try
                 {
-                    Global._TEvent.Raise(new TEventArgs("Health and Safety" + Encoding.GetEncoding("utf-8").GetString(Global.MyInstrument.DatalogData)));
+                    Global._TEvent.Raise(new TEventArgs("Health and Safety" + Encoding.GetEncoding("utf-8").GetString(Global.MyInstrument.HandSData)));
                     TreeNode HandS = tnInstrument.Nodes["HandS"];
                     handsControl.SetData(Global.MyInstrument.online,Global.MyInstrument.HandSData,HandS,"HandSSession");
                     handsControl.SetInstrumentSerial(Global.MyInstrument.SerialNo);

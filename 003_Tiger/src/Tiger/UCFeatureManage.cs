@@ -270,8 +270,8 @@ namespace Tiger
                 WSClient client = new WSClient();
 
                 
-                string pwd_hash = Hash(_Password + _Salt);
-                XmlNode node = client.GetLicence( _Username,
+                string pwd_hash = Hash(Password + _Salt);
+                XmlNode node = client.GetLicence( Login,
                                                   pwd_hash,
                                                   _SerialNo);
 
@@ -286,7 +286,7 @@ namespace Tiger
 
                     if (_Licence.Valid())
                     {
-                        foreach (var feature in _Licence.Features)
+                        foreach (Feature feature in _Licence.Features)
                         {
                             if (!feature.name.Equals("Demo", StringComparison.CurrentCultureIgnoreCase))
                             {

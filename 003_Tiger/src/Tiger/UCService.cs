@@ -136,7 +136,7 @@ namespace Tiger
 
         private void btnDefault_Click(object sender, EventArgs e)
         {
-            if (!Directory.Exists(Path.Combine(Tiger.Configuration.Folders._InstrumentsRoot, "Default")))
+            if (!Directory.Exists(Path.Combine(Configuration.Folders._InstrumentsRoot, "Default")))
             {
                 CubMessageBox.Show(Language.Create_Default_Prompt1 + Environment.NewLine
                     + Language.Create_Default_Prompt2);
@@ -156,7 +156,7 @@ namespace Tiger
 
         private bool SendDefaultLogo()
         {
-            string folder = Path.Combine(Tiger.Configuration.Folders._InstrumentsRoot, "Default");
+            string folder = Path.Combine(Configuration.Folders._InstrumentsRoot, "Default");
             string file = Path.Combine(folder, "logo.bmp");
             if (File.Exists(file))
             {
@@ -173,7 +173,7 @@ namespace Tiger
 
         private bool SendDefaultConfig()
         {
-            string folder = Path.Combine(Tiger.Configuration.Folders._InstrumentsRoot, "Default");
+            string folder = Path.Combine(Configuration.Folders._InstrumentsRoot, "Default");
             string file = Path.Combine(folder, "config.iss");
             if (File.Exists(file))
             {
@@ -208,7 +208,7 @@ namespace Tiger
 
         private bool SendDefaultGasTable()
         {
-            string folder = Path.Combine(Tiger.Configuration.Folders._InstrumentsRoot, "Default");
+            string folder = Path.Combine(Configuration.Folders._InstrumentsRoot, "Default");
             string file = Path.Combine(folder, "gastable.isg");
             if (File.Exists(file))
             {

@@ -29,7 +29,7 @@ namespace Tiger
     {
       _snapshot = false;
       _Instrument = instrument;
-      ctlHeader.Init (Language.Language.Datalog_Sessions, _Instrument.SerialNo);
+      ctlHeader.Init (Language.Datalog_Sessions, _Instrument.SerialNo);
       listViewSessions.Items.Clear();
       _sessions.Clear();
       _keyPrefix = keyPrefix;
@@ -63,7 +63,7 @@ namespace Tiger
           {
             // The node key is the prefix plus the session index, so prefix "D" and index 2 give
             // "D,2".
-            tn.Nodes.Add(keyPrefix + "," + session.index, Language.Language.Session + " " + session.sessionNo);
+            tn.Nodes.Add(keyPrefix + "," + session.index, Language.Session + " " + session.sessionNo);
           }
         }
       }
@@ -72,13 +72,13 @@ namespace Tiger
     public UCSessions()
     {
       InitializeComponent();
-      chSessionNo.Text = Language.Language.Session_No;
-      chStartDate.Text = Language.Language.Start_Date;
-      chGas.Text = Language.Language.Gas;
-      chZone.Text = Language.Language.Zone;
-      menuToolStripMenuItem.Text = Language.Language.Menu;
-      deleteToolStripMenuItem.Text = Language.Language.Delete_all_Datalogs;
-      deleteSessionToolStripMenuItem.Text = Language.Language.Delete_Session;
+      chSessionNo.Text = Language.Session_No;
+      chStartDate.Text = Language.Start_Date;
+      chGas.Text = Language.Gas;
+      chZone.Text = Language.Zone;
+      menuToolStripMenuItem.Text = Language.Menu;
+      deleteToolStripMenuItem.Text = Language.Delete_all_Datalogs;
+      deleteSessionToolStripMenuItem.Text = Language.Delete_Session;
     }
 
     public ArrayList Sessions
@@ -92,11 +92,11 @@ namespace Tiger
       DialogResult dr;
       if (_snapshot)
       {
-        dr = CubMessageBox.Show(Language.Language.Confirm_delete_from_snapshot, Language.Language.Confirm_Delete, MessageBoxButtons.YesNo);
+        dr = CubMessageBox.Show(Language.Confirm_delete_from_snapshot, Language.Confirm_Delete, MessageBoxButtons.YesNo);
       }
       else
       {
-        dr = CubMessageBox.Show(Language.Language.Confirm_delete_from_instrument, Language.Language.Confirm_Delete, MessageBoxButtons.YesNo);
+        dr = CubMessageBox.Show(Language.Confirm_delete_from_instrument, Language.Confirm_Delete, MessageBoxButtons.YesNo);
       }
       if (dr == DialogResult.Yes)
       {
@@ -139,7 +139,7 @@ namespace Tiger
       // A negative result code means failure, and the list and tree are left as they were.
       if (args.ResultCode < 0)
       {
-        CubMessageBox.Show(Language.Language.Failed_Delete, Application.ProductName);
+        CubMessageBox.Show(Language.Failed_Delete, Application.ProductName);
       }
       else
       {
@@ -176,9 +176,9 @@ namespace Tiger
         foreach (Session session in _sessions)
         {
           ToolStripMenuItem myitem = new ToolStripMenuItem();
-          myitem.Name = Language.Language.Session + session.sessionNo;
+          myitem.Name = Language.Session + session.sessionNo;
           myitem.Size = new System.Drawing.Size(152, 22);
-          myitem.Text = Language.Language.Session + " " + session.sessionNo;
+          myitem.Text = Language.Session + " " + session.sessionNo;
           myitem.Click += new EventHandler(menuItem_Click);
           this.deleteSessionToolStripMenuItem.DropDownItems.Add(myitem);
         }
@@ -192,7 +192,7 @@ namespace Tiger
         // A ToolStripItem's ToString returns its Text, so this must build exactly the same string
         // as the menu items made in SetSnapshot. If several sessions share a number, only the
         // first match is deleted.
-        if ((Language.Language.Session + " " + session.sessionNo).Equals(sender.ToString()))
+        if ((Language.Session + " " + session.sessionNo).Equals(sender.ToString()))
         {
           DeleteSession(session);
           return;

@@ -8,10 +8,8 @@ using System.Security.Cryptography;
 using System.IO;
 
 using Tiger;
-using Tiger.TigerInstrument;
 
 using log4net;
-using Tiger.Language;
 
 namespace ctlFeatureUpdate
 {

@@ -8,12 +8,9 @@ using System.Security.Cryptography;
 using System.IO;
 using log4net;
 using Tiger;
-using Tiger.Language;
-using Tiger.TigerInstrument;
 
 namespace ctlFeatureUpdate
 {
-	public delegate void FeatureUpdateEventHandler(object sender, FeatureUpdateEventArgs e);
 
 	public class FeatureUpdateEventArgs : EventArgs
 	{
@@ -200,51 +197,7 @@ namespace ctlFeatureUpdate
 
 					if (startPage.Selected() == "SERVER")
 					{
-						ShowPage("Wait");
-                        Update();
-
-                        try
-                        {
-                            string	strUsername = loginPage.Username;
-                            string	strPassword = loginPage.Password;
-
-                            WSClient ws = new WSClient();
-
-                            string hashedPin = Hash(strPassword + _salt);
-
-				            XmlNode response = ws.GetLicence(strUsername, hashedPin, _SerialNo);
-
-				            XmlDocument responseDoc = new XmlDocument();
-				            responseDoc.LoadXml(response.OuterXml);
-				            string strResult = responseDoc.SelectSingleNode("/methodResponse/methodResult").InnerText;
-				            if (strResult.StartsWith("OK"))
-				            {
-					            _LicenceFile = responseDoc.SelectSingleNode("/methodResponse/licence/file").InnerText;
-
-					            strResult = reviewPage.LoadLicence(_LicenceFile, _SerialNo);
-
-					            if (strResult.StartsWith("OK"))
-					            {
-							        ShowPage("Review");
-					            }
-					            else
-					            {
-						            errorPage.SetMessage(strResult);
-					                ShowPage("LicenceError");
-					            }
-				            }
-				            else
-				            {
-					            errorPage.SetMessage(strResult);
-				                ShowPage("LicenceError");
-				            }
-			            }
-			            catch (Exception e)
-			            {
-			                log.Error("Problem accessing licence server", e);
-		                    CubMessageBox.Show("There was a problem accessing the licence server - " + e.Message, Application.ProductName);
-				            ShowPage("Start");
-                        }
+						ShowPage("Login");
 					}
 					else if (startPage.Selected() == "FILE")
 					{

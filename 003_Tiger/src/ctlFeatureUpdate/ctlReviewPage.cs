@@ -32,7 +32,7 @@ namespace ctlFeatureUpdate
             try
             {
                 Clear();
-                string[] lines = licenceFile.Split("\n".ToCharArray());
+                string[] lines = licenceFile.Split("\r\n".ToCharArray());
                 int i = 0;
                 foreach (string line in lines)
                 {
