@@ -50,24 +50,34 @@ namespace Tiger.Tests
             Assert.Equal(new[] { "Instrument,01-0001" }, navigator.Nodes["Connect"].Nodes.Cast<TreeNode>().Select(n => n.Name));
         }
 
-        [Fact]
-        public void ReadTakesTheInstrumentThroughToItsSummary()
+        static void WaitFor(Func<bool> done)
         {
-            TreeView navigator = Start();
-            navigator.SelectedNode = navigator.Nodes["Connect"];
-            Application.DoEvents();
-            CtlConnect connect = Field<CtlConnect>(form, "connectControl");
-            Button read = Field<Button>(connect, "buttonRead");
-            Assert.True(read.Enabled);
-            read.PerformClick();
-
             DateTime until = DateTime.Now.AddSeconds(60);
-            while (DateTime.Now < until && (navigator.SelectedNode == null || !navigator.SelectedNode.Name.StartsWith("Summary")))
+            while (DateTime.Now < until && !done())
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
+        }
+
+        /// <summary>Presses Read on the Connect view and waits for the chain to reach the summary.</summary>
+        TreeView Read()
+        {
+            TreeView navigator = Start();
+            navigator.SelectedNode = navigator.Nodes["Connect"];
+            Application.DoEvents();
+            Button read = Field<Button>(Field<CtlConnect>(form, "connectControl"), "buttonRead");
+            Assert.True(read.Enabled);
+            read.PerformClick();
+            WaitFor(() => navigator.SelectedNode != null && navigator.SelectedNode.Name.StartsWith("Summary"));
             Assert.Equal("Summary,12-3456", navigator.SelectedNode.Name);
+            return navigator;
+        }
+
+        [Fact]
+        public void ReadTakesTheInstrumentThroughToItsSummary()
+        {
+            TreeView navigator = Read();
 
             TreeNode instrument = navigator.Nodes["Connect"].Nodes["Instrument,12-3456"];
             string[] nodes = instrument.Nodes.Cast<TreeNode>().Select(n => n.Name.Split(',')[0]).ToArray();
@@ -78,6 +88,24 @@ namespace Tiger.Tests
             foreach (string file in new[] { "status.txt", "features.isu", "config.iss", "gastable.isg", "datalog.isd", "Factory.isc" })
                 Assert.True(File.Exists(Path.Combine(folder, file)), file);
             Assert.Single(Directory.GetDirectories(Path.Combine(folder, "Snapshots")));
+        }
+
+        [Fact]
+        public void UnpluggingDropsTheDeviceNodesAndTurnsReadOff()
+        {
+            TreeView navigator = Read();
+            TreeNode instrument = navigator.Nodes["Connect"].Nodes["Instrument,12-3456"];
+            Button read = Field<Button>(Field<CtlConnect>(form, "connectControl"), "buttonRead");
+
+            Environment.SetEnvironmentVariable("T1IF_INSTRUMENT", null);
+            WaitFor(() => !read.Enabled);
+            Assert.False(read.Enabled);
+            Assert.Null(instrument.Nodes["Summary,12-3456"]);
+            Assert.Null(instrument.Nodes["Config"]);
+
+            Environment.SetEnvironmentVariable("T1IF_INSTRUMENT", fx.Device);
+            WaitFor(() => read.Enabled);
+            Assert.True(read.Enabled);
         }
     }
 }
