@@ -1,6 +1,6 @@
 namespace Tiger.Properties
 {
-    /// <summary>The user's saved settings: window bounds, licence user id and gas table layout.</summary>
+    /// <summary>The user's saved settings: window bounds, licence user id and gas table layout; the web service address is the application's.</summary>
     public sealed class Settings : global::System.Configuration.ApplicationSettingsBase
     {
         private static Settings defaultInstance = (Settings)Synchronized(new Settings());
@@ -34,12 +34,11 @@ namespace Tiger.Properties
             set { this["UserId"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSetting]
+        [global::System.Configuration.ApplicationScopedSetting]
         [global::System.Configuration.DefaultSettingValue("http://localhost/Service.asmx")]
         public string WebServiceUrl
         {
             get { return (string)this["WebServiceUrl"]; }
-            set { this["WebServiceUrl"] = value; }
         }
 
         [global::System.Configuration.UserScopedSetting]
