@@ -973,21 +973,22 @@ namespace Tiger
         }
 
         /// <summary>
-        /// The local copy is deleted first, so a failed read leaves no saved file and a snapshot
-        /// will not pick up a copy from an earlier session.
+        /// Online, the local copy is deleted first, so a failed read leaves no saved file and a
+        /// snapshot will not pick up a copy from an earlier session. Offline, the saved copy is
+        /// the read.
         /// </summary>
         private void FactoryCalReadThread()
         {
-            if (File.Exists(Configuration.Folders.FactoryCalFile(SerialNo)))
+            if (online && File.Exists(Configuration.Folders.FactoryCalFile(SerialNo)))
             {
                 File.Delete(Configuration.Folders.FactoryCalFile(SerialNo));
             }
 
-            byte[] factoryData = T1Dll.FileRead("Factory.isc");
+            byte[] factoryData = online ? T1Dll.FileRead("Factory.isc") : null;
             int result = 1;
             if (factoryData == null)
             {
-                result = -1;
+                result = File.Exists(Configuration.Folders.FactoryCalFile(SerialNo)) ? 1 : -1;
             }
             else
             {
@@ -1031,22 +1032,23 @@ namespace Tiger
         }
 
         /// <summary>
-        /// The local copy is deleted first, so a failed read leaves no saved file and a snapshot
-        /// will not pick up a copy from an earlier session.
+        /// Online, the local copy is deleted first, so a failed read leaves no saved file and a
+        /// snapshot will not pick up a copy from an earlier session. Offline, the saved copy is
+        /// the read.
         /// </summary>
         private void UserCalReadThread()
         {
 
-            if (File.Exists(Configuration.Folders.UserCalFile(SerialNo)))
+            if (online && File.Exists(Configuration.Folders.UserCalFile(SerialNo)))
             {
                 File.Delete(Configuration.Folders.UserCalFile(SerialNo));
             }
 
-            byte[] userData = T1Dll.FileRead("user.isc");
+            byte[] userData = online ? T1Dll.FileRead("user.isc") : null;
             int result = 1;
             if (userData == null)
             {
-                result = -1;
+                result = File.Exists(Configuration.Folders.UserCalFile(SerialNo)) ? 1 : -1;
             }
             else
             {
@@ -1086,22 +1088,23 @@ namespace Tiger
         }
 
         /// <summary>
-        /// The local copy is deleted first, so a failed read leaves no saved file and a snapshot
-        /// will not pick up a copy from an earlier session.
+        /// Online, the local copy is deleted first, so a failed read leaves no saved file and a
+        /// snapshot will not pick up a copy from an earlier session. Offline, the saved copy is
+        /// the read.
         /// </summary>
         private void SelectCalReadThread()
         {
 
-            if (File.Exists(Configuration.Folders.SelectCalFile(SerialNo)))
+            if (online && File.Exists(Configuration.Folders.SelectCalFile(SerialNo)))
             {
                 File.Delete(Configuration.Folders.SelectCalFile(SerialNo));
             }
 
-            byte[] selectData = T1Dll.FileRead("select.isc");
+            byte[] selectData = online ? T1Dll.FileRead("select.isc") : null;
             int result = 1;
             if (selectData == null)
             {
-                result = -1;
+                result = File.Exists(Configuration.Folders.SelectCalFile(SerialNo)) ? 1 : -1;
             }
             else
             {
@@ -1141,22 +1144,23 @@ namespace Tiger
         }
 
         /// <summary>
-        /// The local copy is deleted first, so a failed read leaves no saved file and a snapshot
-        /// will not pick up a copy from an earlier session.
+        /// Online, the local copy is deleted first, so a failed read leaves no saved file and a
+        /// snapshot will not pick up a copy from an earlier session. Offline, the saved copy is
+        /// the read.
         /// </summary>
         private void FlowCalReadThread()
         {
 
-            if (File.Exists(Configuration.Folders.FlowCalFile(SerialNo)))
+            if (online && File.Exists(Configuration.Folders.FlowCalFile(SerialNo)))
             {
                 File.Delete(Configuration.Folders.FlowCalFile(SerialNo));
             }
 
-            byte[] flowData = T1Dll.FileRead("Flow.isc");
+            byte[] flowData = online ? T1Dll.FileRead("Flow.isc") : null;
             int result = 1;
             if (flowData == null)
             {
-                result = -1;
+                result = File.Exists(Configuration.Folders.FlowCalFile(SerialNo)) ? 1 : -1;
             }
             else
             {

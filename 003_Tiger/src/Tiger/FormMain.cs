@@ -55,6 +55,8 @@ namespace Tiger
 
         CtlLogo logoControl;
 
+        CtlCalibration calibrationControl;
+
         CtlFeature featureControl;
 
         UCSessions _SessionsView;
@@ -212,6 +214,12 @@ namespace Tiger
             logoControl.Hide();
             logoControl.Dock = DockStyle.Fill;
 
+            calibrationControl = new CtlCalibration();
+            calibrationControl.Parent = panelBody;
+            calibrationControl.Hide();
+            calibrationControl.Dock = DockStyle.Fill;
+            calibrationControl.calibrationEvent += new CalibrationEventHandler(calibrationControl_calibrationEvent);
+
             featureControl = new CtlFeature();
             featureControl.Parent = panelBody;
             featureControl.Hide();
@@ -279,6 +287,22 @@ namespace Tiger
         void featureControl_FeatureEvent(object sender, FeatureEventArgs e)
         {
             configControl.ApplyFeatureMask();
+        }
+
+        /// <summary>
+        /// Writes the view's user calibration to the instrument and keeps the written points as
+        /// the saved user.isc, so the view shows what the instrument now holds.
+        /// </summary>
+        void calibrationControl_calibrationEvent(object sender, CalibrationEventArgs e)
+        {
+            byte[] blob = calibrationControl.GetCalUserBlob();
+            LockGUI();
+            int result = T1Dll.CalUserWrite(blob, blob.Length);
+            UnlockGUI();
+            if (result < 0)
+                CubMessageBox.Show(Language.Calibration + " - " + Language.Error, Application.ProductName);
+            else
+                File.WriteAllBytes(Configuration.Folders.UserCalFile(Global.MyInstrument.SerialNo), blob);
         }
 
         void mDetector_DeviceRemoved(object sender, DriveDetectorEventArgs e)
@@ -367,6 +391,14 @@ namespace Tiger
                         instrumentNode.Nodes.Remove(summaryNode);
                     }
                     summaryNode = instrumentNode.Nodes["Firmware"];
+                    if (summaryNode != null)
+                    {
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                            reselectentireconnecttree = true;
+
+                        instrumentNode.Nodes.Remove(summaryNode);
+                    }
+                    summaryNode = instrumentNode.Nodes["Calibration"];
                     if (summaryNode != null)
                     {
                         if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
@@ -603,6 +635,7 @@ namespace Tiger
             summaryControl.Hide();
             configControl.Hide();
             logoControl.Hide();
+            calibrationControl.Hide();
             datalogControl.Hide();
             handsControl.Hide();
             gasTableControl.Hide();
@@ -619,7 +652,7 @@ namespace Tiger
             }
         }
         /// <summary>
-        /// Views other than "Snapshots" ignore the serial.
+        /// Views other than "Snapshots" and "ConnectOrOffline" ignore the serial.
         /// </summary>
         private void ChangeView(string newView)
         {
@@ -652,8 +685,8 @@ namespace Tiger
                     }
                 case "Connect":
                     {
-                        // The connect grid is always opened with offline use turned off. The
-                        // instrument view under "ConnectOrOffline" is separate.
+                        // The connect grid is always opened with offline use turned off. An
+                        // instrument's node ("ConnectOrOffline") turns it on.
                         connectControl.AllowOffline(false);
                         connectControl.ShowGrid();
                         connectControl.Show();
@@ -661,7 +694,18 @@ namespace Tiger
                     }
                 case "ConnectOrOffline":
                     {
-                        instrumentControl.Show();
+                        // The connected, read instrument offers a snapshot; any other saved
+                        // instrument offers Read and Skip, which opens its last saved files.
+                        if (Global.MyInstrument.online && serialno == Global.MyInstrument.SerialNo)
+                        {
+                            instrumentControl.Show();
+                        }
+                        else
+                        {
+                            connectControl.AllowOffline(true);
+                            connectControl.ShowGrid();
+                            connectControl.Show();
+                        }
                         break;
                     }
                 case "Summary":
@@ -707,6 +751,12 @@ namespace Tiger
                 case "Logo":
                     {
                         logoControl.Show();
+                        break;
+                    }
+                case "Calibration":
+                    {
+                        calibrationControl.LoadFromFiles(Configuration.Folders.FactoryCalFile(Global.MyInstrument.SerialNo), Configuration.Folders.UserCalFile(Global.MyInstrument.SerialNo));
+                        calibrationControl.Show();
                         break;
                     }
                 case "Features":
@@ -917,7 +967,7 @@ namespace Tiger
                         // Reloading the snapshots here keeps the list current when an instrument
                         // is picked without a read.
                         LoadSnapshots(tvNavigator.SelectedNode, parts[1]);
-                        ChangeView("ConnectOrOffline");
+                        ChangeView("ConnectOrOffline", parts[1]);
                         break;
 
                     case "Summary":
@@ -1797,6 +1847,11 @@ namespace Tiger
 
         private void ReadUserCalCompleted()
         {
+            TreeNode tnInstrument = FindInstrumentNode(Global.MyInstrument.SerialNo);
+            if (tnInstrument != null && File.Exists(Configuration.Folders.UserCalFile(Global.MyInstrument.SerialNo)))
+            {
+                tnInstrument.Nodes.Add("Calibration", Language.Calibration);
+            }
             Controller();
         }
         

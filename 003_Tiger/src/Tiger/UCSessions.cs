@@ -52,7 +52,7 @@ namespace Tiger
       {
         string datalogString = System.Text.Encoding.ASCII.GetString(bdata);
         _sessions.Clear();
-        _sessions = Session.GetSessions(datalogString, false);
+        _sessions.AddRange(Session.GetSessions(datalogString, false));
         foreach (Session session in _sessions)
         {
           ListViewItem lvi = listViewSessions.Items.Add(session.sessionNo, session.sessionNo, null);
