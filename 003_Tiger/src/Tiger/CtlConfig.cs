@@ -193,9 +193,10 @@ namespace Tiger
             }
 
             // change 0-100 (as entered by user) to 0-255
-            config.SoundVolume = (trackBarSoundVolume.Value * 255) / 100;
-            // The slider's 0-100 becomes 0-255 by integer division, so slider 1 gives 2, which is
-            // raised to 3. Slider 0 stays 0, and slider 100 gives 255.
+            config.SoundVolume = (int)Math.Round(trackBarSoundVolume.Value * 255 / 100.0);
+            // The slider's 0-100 becomes 0-255 rounded to the nearest, so slider 1 gives 3, slider
+            // 0 stays 0 and slider 100 gives 255. Rounding both ways brings a volume shown on the
+            // slider back to the same value, so a read followed by Send keeps it (232 -> 91 -> 232).
             if ((config.SoundVolume > 0) && (config.SoundVolume < 3))
             {
                 config.SoundVolume = 3;
@@ -516,10 +517,10 @@ namespace Tiger
             cbSoundOnKey.Checked = (config.SoundOnKey == Config.SoundOnKeySetting.On);
             cbSoundOnAlarm.Checked = (config.SoundOnAlarm == Config.SoundOnAlarmSetting.On);
             cbSoundOnThreshold.Checked = (config.SoundOnThreshold == Config.SoundOnThresholdSetting.On);
-            // The inverse also truncates: 127 reads back as 49, so a slider set to 50 shows 49
-            // after a save and reload. A stored volume above 255 would give more than 100, and the
-            // TrackBar would throw.
-            trackBarSoundVolume.Value = (config.SoundVolume * 100) / 255; // currently 28 & 232 ;
+            // The inverse also rounds to the nearest, so a slider set to 50 is sent as 128 and
+            // shows 50 again after a reload. A stored volume above 255 would give more than 100,
+            // and the TrackBar would throw.
+            trackBarSoundVolume.Value = (int)Math.Round(config.SoundVolume * 100 / 255.0); // currently 28 & 232 ;
             cbSleepOnComms.Checked = ( config.SleepOnComms == Config.LockSetting.Enable);
           
             Config.TimeFormatSetting timeformat = config.TimeFormat;
@@ -663,6 +664,7 @@ namespace Tiger
 
             try
             {
+                udCalResponseFactor.Value = (decimal)config.CalibrationResponseFactor;
             }
             catch {
             }
