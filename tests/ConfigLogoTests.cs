@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -34,6 +36,34 @@ namespace Tiger.Tests
             config = DeviceConfig();
             Assert.Equal(0.5, config.CalibrationResponseFactor);
             Assert.Equal(232, config.SoundVolume);
+        }
+
+        [Fact]
+        public void RejectedLogoIsNotSent()
+        {
+            string deviceLogo = Path.Combine(fx.Device, "logo.bmp");
+            byte[] logo = File.ReadAllBytes(deviceLogo);
+            TreeView navigator = Read();
+            // Without the InstrumentWrites licence the logo is neither read nor given a node.
+            Assert.Null(navigator.Nodes["Connect"].Nodes["Instrument,12-3456"].Nodes["Logo"]);
+
+            // The view FormMain made, shown as its node would show it and holding the
+            // instrument's logo as a read would leave it.
+            CtlLogo view = Field<CtlLogo>(form, "logoControl");
+            view.Init("12-3456");
+            view.Show();
+            string read = Path.Combine(fx.Root, "read.bmp");
+            File.Copy(deviceLogo, read);
+            view.LoadFromFile(true, read);
+
+            string wrongDepth = Path.Combine(fx.Root, "colour.bmp");
+            using (Bitmap colour = new Bitmap(128, 64, PixelFormat.Format24bppRgb))
+                colour.Save(wrongDepth, ImageFormat.Bmp);
+            view.LoadFromFile(true, wrongDepth);
+
+            Field<Button>(view, "buttonSend").PerformClick();
+            WaitFor(() => navigator.Enabled);
+            Assert.Equal(logo, File.ReadAllBytes(deviceLogo));
         }
     }
 }

@@ -57,7 +57,6 @@ namespace Tiger
         public void LoadFromFile(bool online, string fileName)
         {            
             _Online = online;
-            _LogoFileName = fileName;
 
             System.IO.FileStream fs = System.IO.File.Open(fileName, System.IO.FileMode.Open);
             Image image = Image.FromStream(fs);
@@ -76,6 +75,9 @@ namespace Tiger
             }
             else
             {
+                // Only an accepted image's file is kept for Send; a rejected one leaves the
+                // previous logo and its file in place.
+                _LogoFileName = fileName;
                 pictureBoxLogo.Image = image;
             }            
         }
