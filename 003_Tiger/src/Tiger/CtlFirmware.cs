@@ -29,6 +29,7 @@ namespace Tiger
             label4.Text = Language.Firmware_Version_of_Instrument;
             menuToolStripMenuItem.Text = Language.Menu;
             firmwareStripMenu.Text = Language.Older_Versions;
+            menuToolStripMenuItem.DropDownItems.Add(Language.Code_Upgrade, null, upgradeStripMenu_Click);
             btnReleaseNotes.Text = Language.View_Release_Notes;
             tbWarning.Text = Language.WARNING;
         }
@@ -81,6 +82,22 @@ namespace Tiger
 
         }
 
+        /// <summary>
+        /// Opens the firmware upgrade dialog; the release it returns is selected as its Older
+        /// Versions item would select it.
+        /// </summary>
+        private void upgradeStripMenu_Click(object sender, EventArgs e)
+        {
+            using (FormFirmwareUpgrade upgrade = new FormFirmwareUpgrade())
+            {
+                upgrade.Init(_Instrument);
+                if (upgrade.ShowDialog(this) != DialogResult.OK)
+                    return;
+                PopulateMenu();
+                foreach (ToolStripItem item in firmwareStripMenu.DropDownItems.Find(upgrade.FileName, false))
+                    menuItem_Click(item, e);
+            }
+        }
 
         private void SelectFirmware(FirmwareUpgradeDetail detail)
         {
