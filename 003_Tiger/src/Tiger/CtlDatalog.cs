@@ -362,9 +362,9 @@ namespace Tiger
 
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                // The control is repainted synchronously after the print dialog closes. Otherwise
-                // remains of the dialog could be copied from the screen into the printout.
-                this.Refresh();
+                // The paints that the closed print dialog left pending run before the capture.
+                // Otherwise remains of the dialog could be copied from the screen into the printout.
+                Application.DoEvents();
                 printDocument1.PrinterSettings = dlg.PrinterSettings;
                 
                 SaveAndPreview();
