@@ -103,7 +103,7 @@ namespace Tiger
                     tbLogin.Text = _manage_login;
                     tbPassword.Text = _manage_password;
                     listViewFeatures.Items.Clear();
-                    labelMessage.Text += "Press 'Next' to retrieve the existing licence details from the licence server";
+                    labelMessage.Text = "Press 'Next' to retrieve the existing licence details from the licence server";
                     listViewFeatures.Enabled = false;
                     labelMessage.Visible = true;
                     buttonBack.Enabled = false;
@@ -200,7 +200,7 @@ namespace Tiger
                     ShowPage("Start");
                     break;
                 case "Finish":
-                    this.Parent.Hide();
+                    Close();
                     break;
                 default:
                     ShowPage("Start");
@@ -210,7 +210,7 @@ namespace Tiger
 
         private void Close()
         {
-            this.Parent.Hide();
+            this.FindForm().Close();
         }
 
         private void Write()
