@@ -113,11 +113,18 @@ namespace Tiger
 				return;
 			}
 
-			if (_Instrument.FlowData != null)
+			if (_Instrument.FlowData != null && _Instrument.FlowData.Length > 0)
 			{
 				Flow flow = new Flow();
-				flow.LoadFromBytes(_Instrument.FlowData);
-				this.textBoxResult.Text = flow.ToString();
+				try
+				{
+					flow.LoadFromBytes(_Instrument.FlowData);
+					this.textBoxResult.Text = flow.ToString();
+				}
+				catch (Exception ex)
+				{
+					this.textBoxResult.Text = ex.Message;
+				}
 			}
 			else
 			{
