@@ -34,6 +34,9 @@ namespace Tiger
         private System.Windows.Forms.TextBox tbUpgradeDetail;
         private System.Windows.Forms.Button btnReleaseNotes;
         private System.Windows.Forms.Button btnSupport;
+        private System.Windows.Forms.Button buttonManual;
+        private System.Windows.Forms.Button buttonWebSupport;
+        private System.Windows.Forms.Button buttonAdobe;
         private System.Windows.Forms.Panel panel0;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label label1;
@@ -70,6 +73,9 @@ namespace Tiger
             btnReleaseNotes.Text = Language.View_Release_Notes;
             btnSupport.Text = Language.Contact_Technical_Support;
             btnWriteTigerPC.Text = Language.WriteTigerPC;
+            buttonManual.Text = Language.View_Manual;
+            buttonWebSupport.Text = Language.Web_Support;
+            buttonAdobe.Text = Language.Abobe_Web_Site;
 
             btnUpgrade.Enabled = false;
             btnReleaseNotes.Enabled = false;
@@ -165,22 +171,30 @@ namespace Tiger
         {
             string manualPath;
 
-            // Path or URL comes from options.ini [Help] Manual. Process.Start opens it through the
-            // shell, so the associated viewer or browser handles it.
+            // Path or URL comes from options.ini [Help] Manual. SetOpener hands it to the shell (to
+            // xdg-open outside Windows), so the associated viewer or browser handles it.
             manualPath = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "Manual", "http://www.vendor.example/Portals/0/docs/PhoCheck Tiger Manual WEB.pdf");
 
             if (helpProcess == null)
             {
                 helpProcess = new Process();
-                helpProcess.StartInfo.FileName = manualPath;
+                SetOpener(helpProcess.StartInfo, manualPath);
                 helpProcess.Exited += new EventHandler(helpProcess_Exited);
                 helpProcess.EnableRaisingEvents = true;
                 // Start returns false when no new process was created, for example when the shell
-                // hands the file to a running program. The field is cleared so the next click
-                // tries again.
-                if (!helpProcess.Start())
+                // hands the file to a running program, and throws when nothing could be started.
+                // The field is cleared so the next click tries again.
+                try
+                {
+                    if (!helpProcess.Start())
+                    {
+                        helpProcess = null;
+                    }
+                }
+                catch (Exception ex)
                 {
                     helpProcess = null;
+                    CubMessageBox.Show(ex.Message);
                 }
             }
             else
@@ -206,8 +220,15 @@ namespace Tiger
             userManualPath = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "Service Centre", "http://www.vendor.example/ServiceSupport/AuthorisedServiceCentres/tabid/107/Default.aspx");
 
             webSupportProcess = new Process();
-            webSupportProcess.StartInfo.FileName = userManualPath;
-            webSupportProcess.Start();
+            SetOpener(webSupportProcess.StartInfo, userManualPath);
+            try
+            {
+                webSupportProcess.Start();
+            }
+            catch (Exception ex)
+            {
+                CubMessageBox.Show(ex.Message);
+            }
         }
 
         private void LoadAdobeWebSite()
@@ -217,8 +238,33 @@ namespace Tiger
             userManualPath = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "Adobe", "http://www.adobe.com/products/reader/");
 
             adobeProcess = new Process();
-            adobeProcess.StartInfo.FileName = userManualPath;
-            adobeProcess.Start();
+            SetOpener(adobeProcess.StartInfo, userManualPath);
+            try
+            {
+                adobeProcess.Start();
+            }
+            catch (Exception ex)
+            {
+                CubMessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Windows opens an address given as the file name through the shell. Mono cannot, so
+        /// elsewhere xdg-open is started with the address.
+        /// </summary>
+        private static void SetOpener(ProcessStartInfo startInfo, string address)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                startInfo.FileName = address;
+            }
+            else
+            {
+                startInfo.FileName = "xdg-open";
+                startInfo.Arguments = "\"" + address + "\"";
+                startInfo.UseShellExecute = false;
+            }
         }
 
         /// <summary>
@@ -543,6 +589,9 @@ namespace Tiger
             this.tbUpgradeDetail = new System.Windows.Forms.TextBox();
             this.btnReleaseNotes = new System.Windows.Forms.Button();
             this.btnSupport = new System.Windows.Forms.Button();
+            this.buttonManual = new System.Windows.Forms.Button();
+            this.buttonWebSupport = new System.Windows.Forms.Button();
+            this.buttonAdobe = new System.Windows.Forms.Button();
             this.panel0 = new System.Windows.Forms.Panel();
             this.panel1 = new System.Windows.Forms.Panel();
             this.lblWebResult = new System.Windows.Forms.Label();
@@ -636,6 +685,36 @@ namespace Tiger
             this.btnSupport.UseVisualStyleBackColor = true;
             this.btnSupport.Click += new System.EventHandler(this.btnSupport_Click);
             // 
+            // buttonManual
+            // 
+            this.buttonManual.Location = new System.Drawing.Point(23, 285);
+            this.buttonManual.Name = "buttonManual";
+            this.buttonManual.Size = new System.Drawing.Size(134, 26);
+            this.buttonManual.TabIndex = 62;
+            this.buttonManual.Text = "View Manual";
+            this.buttonManual.UseVisualStyleBackColor = true;
+            this.buttonManual.Click += new System.EventHandler(this.buttonManual_Click);
+            // 
+            // buttonWebSupport
+            // 
+            this.buttonWebSupport.Location = new System.Drawing.Point(23, 317);
+            this.buttonWebSupport.Name = "buttonWebSupport";
+            this.buttonWebSupport.Size = new System.Drawing.Size(134, 26);
+            this.buttonWebSupport.TabIndex = 63;
+            this.buttonWebSupport.Text = "Web Support";
+            this.buttonWebSupport.UseVisualStyleBackColor = true;
+            this.buttonWebSupport.Click += new System.EventHandler(this.buttonWebSupport_Click);
+            // 
+            // buttonAdobe
+            // 
+            this.buttonAdobe.Location = new System.Drawing.Point(23, 349);
+            this.buttonAdobe.Name = "buttonAdobe";
+            this.buttonAdobe.Size = new System.Drawing.Size(134, 26);
+            this.buttonAdobe.TabIndex = 64;
+            this.buttonAdobe.Text = "Adobe Web Site";
+            this.buttonAdobe.UseVisualStyleBackColor = true;
+            this.buttonAdobe.Click += new System.EventHandler(this.buttonAdobe_Click);
+            // 
             // panel0
             // 
             this.panel0.AutoSize = true;
@@ -658,6 +737,9 @@ namespace Tiger
             this.panel1.Controls.Add(this.btnReleaseNotes);
             this.panel1.Controls.Add(this.btnUpgrade);
             this.panel1.Controls.Add(this.btnSupport);
+            this.panel1.Controls.Add(this.buttonManual);
+            this.panel1.Controls.Add(this.buttonWebSupport);
+            this.panel1.Controls.Add(this.buttonAdobe);
             this.panel1.Controls.Add(this.labelRegisteredTo);
             this.panel1.Controls.Add(this.labelCopyright);
             this.panel1.Controls.Add(this.labelApplicationVersion);
