@@ -402,13 +402,16 @@ namespace Tiger
         }
 
         /// <summary>
-        /// The recipient comes from options.ini [Help] SupportEmail. The support form replaces the
+        /// The recipient comes from options.ini [Help] SupportEmail, the mail server from SmtpServer
+        /// and SmtpPort beside it. The support form replaces the
         /// main panel until its Closed event swaps them back.
         /// </summary>
         private void btnSupport_Click(object sender, EventArgs e)
         {
             string mailto = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "SupportEmail", "technical.support@vendor.example");
             ctlSupport1.SendTo = mailto;
+            ctlSupport1.SmtpServer = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "SmtpServer", "localhost");
+            ctlSupport1.SmtpPort = int.Parse(T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "SmtpPort", "25"));
             ctlSupport1.ClearForm();
 
             panel2.Visible = true;

@@ -1,16 +1,14 @@
 using System;
-using System.Diagnostics;
 using System.Globalization;
+using System.Net.Mail;
 using System.Resources;
-using System.Text;
 using System.Windows.Forms;
 
 namespace TechSupport
 {
     /// <summary>
-    /// Technical-support message panel. No mail is sent from here: Send hands the message to the
-    /// system mail client as a mailto: link to SendTo, with the chosen files listed in the body
-    /// for the user to attach there.
+    /// Technical-support message panel. Send mails the message to SendTo through the SMTP server
+    /// SmtpServer:SmtpPort, from the address typed, with the chosen files attached.
     /// </summary>
     public class ctlSupport : UserControl
     {
@@ -44,6 +42,12 @@ namespace TechSupport
         /// Recipient address, from options.ini [Help] SupportEmail.
         /// </summary>
         public string SendTo { get; set; }
+
+        /// <summary>
+        /// Mail server and port, from options.ini [Help] SmtpServer and SmtpPort.
+        /// </summary>
+        public string SmtpServer { get; set; }
+        public int SmtpPort { get; set; }
 
         public void ClearForm()
         {
@@ -93,29 +97,27 @@ namespace TechSupport
         }
 
         /// <summary>
-        /// Shows write_ok once the mail client has the message, not_sent when none could be started.
+        /// Shows write_ok once the server has taken the message, not_sent with the reason when it
+        /// could not be sent.
         /// </summary>
         private void btnSend_Click(object sender, EventArgs e)
         {
-            StringBuilder body = new StringBuilder(tbIssue.Text);
-            body.Append(Environment.NewLine + Environment.NewLine + lblEmail.Text + ": " + tbEmail.Text);
-            if (lbFiles.Items.Count > 0)
-            {
-                body.Append(Environment.NewLine + Environment.NewLine + lblFiles.Text + ":");
-                foreach (string file in lbFiles.Items)
-                {
-                    body.Append(Environment.NewLine + file);
-                }
-            }
-            string mailto = "mailto:" + SendTo + "?subject=" + Uri.EscapeDataString(tbSubject.Text) + "&body=" + Uri.EscapeDataString(body.ToString());
             try
             {
-                Process.Start(mailto);
+                using (MailMessage message = new MailMessage(tbEmail.Text, SendTo, tbSubject.Text, tbIssue.Text))
+                using (SmtpClient client = new SmtpClient(SmtpServer, SmtpPort))
+                {
+                    foreach (string file in lbFiles.Items)
+                    {
+                        message.Attachments.Add(new Attachment(file));
+                    }
+                    client.Send(message);
+                }
                 lblResult.Text = _rm.GetString("write_ok", _culture);
             }
             catch (Exception ex)
             {
-                lblResult.Text = _rm.GetString("not_sent", _culture) + ": " + ex.Message;
+                lblResult.Text = _rm.GetString("not_sent", _culture) + ": " + ex.GetBaseException().Message;
             }
         }
 
