@@ -32,6 +32,10 @@ namespace Tiger.Tests
 
         protected TreeView Start()
         {
+            // The update checkers are the program's singletons; each test's main window gets its
+            // own, as the program's one window does, so no earlier window's handlers run.
+            typeof(UpgradeChecker).GetField("_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(FirmwareUpgradeChecker).GetField("_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             form = new FormMain();
             form.Show();
             Application.DoEvents();
