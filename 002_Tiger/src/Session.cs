@@ -48,6 +48,9 @@ namespace Tiger
 		{
 			get
 			{
+				// A session with no readings ends where it starts.
+				if (Data.Rows.Count == 0)
+					return startTime;
 				return DateTime.Parse((string)data.Tables[0].Rows[data.Tables[0].Rows.Count - 1][0]);
 			}
 		}
@@ -239,6 +242,9 @@ namespace Tiger
 
 				foreach (Session session in sessions)
 				{
+					// The dataset is made first, so that making it later can't undo the range set here.
+					if (session.data == null)
+						session.CreateDataset();
 					if (!session.valid)
 					{
 						session.valid = true;

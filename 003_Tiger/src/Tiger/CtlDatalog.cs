@@ -89,9 +89,7 @@ namespace Tiger
                 LoadSession(sessno); 
             }
 
-            dgvDatalog.CurrentCell.Selected = false;
-            dgvDatalog.Rows[e.sessionRow].Cells[1].Selected = true;
-            dgvDatalog.CurrentCell = dgvDatalog.SelectedCells[0];
+            dgvDatalog.CurrentCell = dgvDatalog.Rows[e.sessionRow].Cells[1];
         }
 
         public void SetDatalog(Boolean online, byte[] data, ArrayList sessions)
@@ -238,11 +236,11 @@ namespace Tiger
                         e.CellStyle = orangecell;
                     }
 
-                    // For Tiger Select, the text "> 200" or a value above 200 forces red whatever
-                    // the limits are.
+                    // For Tiger Select, the over-range text ("> 200", stored without its blank) or a
+                    // value above 200 forces red whatever the limits are.
                     if (_Session.isTigerSelect)
                     {
-                        if (_Session.Data.Rows[row][1].ToString() == "> 200")
+                        if (_Session.Data.Rows[row][1].ToString() == ">200")
                         {
                             e.CellStyle = redcell;
                         }

@@ -112,7 +112,8 @@ namespace Tiger
           }
           listViewSessions.Items.Clear();
           _sessions.Clear();
-          _tn.Nodes.Clear();
+          if (_tn != null)
+            _tn.Nodes.Clear();
         }
         else
         {
@@ -147,7 +148,8 @@ namespace Tiger
         Global.MyInstrument.DeleteDatalogs();
         listViewSessions.Items.Clear();
         _sessions.Clear();
-        _tn.Nodes.Clear();
+        if (_tn != null)
+          _tn.Nodes.Clear();
       }
     }
     #endregion
@@ -255,7 +257,8 @@ namespace Tiger
       }
       listViewSessions.Items.Clear();
       _sessions.Clear();
-      _tn.Nodes.Clear();
+      if (_tn != null)
+        _tn.Nodes.Clear();
 
       _Instrument.LoadDatalog(myfilename);
       // Init turns snapshot mode off and resets the menus, so SetSnapshot must follow it to

@@ -492,7 +492,7 @@ namespace ctlChart
             // These sentinels remain only if no visited row had a parsable reading.
             nearest_xpos = -0x7fffffff;
             nearest_sessionId = theSession.sessionNo;
-            nearest_sessionRow = 0;
+            nearest_sessionRow = -1;
             nearest_datetime = requested_date;
             nearest_reading = -0x7fffffff;
             nearest_zoneName = theSession.zoneName;
