@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tiger.Tests
+{
+    /// <summary>The instrument node's offline Skip, the calibration view and a snapshot's sessions.</summary>
+    public class NavigatorTests : ProgramTests
+    {
+        string Saved(string file)
+        {
+            return Path.Combine(fx.Root, "Instruments", "12-3456", file);
+        }
+
+        [Fact]
+        public void SkipOnASavedInstrumentReadsItsFilesThroughToTheSummary()
+        {
+            Read();
+            form.Dispose();
+            Environment.SetEnvironmentVariable("T1IF_INSTRUMENT", null);
+            TreeView navigator = Start();
+            navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,12-3456"];
+            Application.DoEvents();
+            CtlConnect connect = Field<CtlConnect>(form, "connectControl");
+            Button skip = Field<Button>(connect, "buttonSkip");
+            Assert.True(connect.Visible && skip.Visible);
+
+            skip.PerformClick();
+            WaitFor(() => navigator.SelectedNode != null && navigator.SelectedNode.Name.StartsWith("Summary"));
+            Assert.Equal("Summary,12-3456", navigator.SelectedNode.Name);
+            TreeNode datalog = navigator.Nodes["Connect"].Nodes["Instrument,12-3456"].Nodes["Datalog"];
+            Assert.Equal(2, datalog.Nodes.Count);
+            Assert.True(File.Exists(Saved("user.isc")) && File.Exists(Saved("Factory.isc")));
+            Assert.Single(Directory.GetDirectories(Saved("Snapshots")));
+        }
+
+        [Fact]
+        public void CalibrationShowsTheSavedPointsAndSendWritesTheUserPoints()
+        {
+            TreeView navigator = Read();
+            navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,12-3456"].Nodes["Calibration"];
+            Application.DoEvents();
+            CtlCalibration calibration = Field<CtlCalibration>(form, "calibrationControl");
+            Assert.True(calibration.Visible);
+            TextBox point2 = Field<TextBox>(calibration, "tbUserPoint2");
+            Assert.Equal(BitConverter.ToInt32(File.ReadAllBytes(Saved("user.isc")), 14).ToString(), point2.Text);
+
+            point2.Text = "4321";
+            Field<Button>(calibration, "buttonSend").PerformClick();
+            Assert.Equal(4321, BitConverter.ToInt32(File.ReadAllBytes(Path.Combine(fx.Device, "user.isc")), 14));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(fx.Device, "user.isc")), File.ReadAllBytes(Saved("user.isc")));
+        }
+
+        [Fact]
+        public void DeletingSessionOneOfASnapshotLeavesSessionTwoShown()
+        {
+            TreeView navigator = Read();
+            TreeNode snapshot = navigator.Nodes["Connect"].Nodes["Instrument,12-3456"].Nodes["Snapshots,12-3456"].Nodes[0];
+            navigator.SelectedNode = snapshot;
+            Application.DoEvents();
+            UCSnapshots snapshots = Field<System.Collections.ArrayList>(form, "_Snapshots").Cast<UCSnapshots>().Single();
+            ToolStripMenuItem deleteSession = Field<ToolStripMenuItem>(Field<UCSessions>(snapshots, "_SessionsView"), "deleteSessionToolStripMenuItem");
+            deleteSession.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text.EndsWith(" 1")).PerformClick();
+
+            TreeNode sessions = snapshot.Nodes.Cast<TreeNode>().Single(n => n.Name.StartsWith("SnapshotSessions"));
+            navigator.SelectedNode = sessions.Nodes.Cast<TreeNode>().Single();
+            Application.DoEvents();
+            CtlDatalog datalog = Field<CtlDatalog>(snapshots, "_DatalogView");
+            Assert.Equal("2", Field<Label>(datalog, "labelSessionId").Text);
+            Assert.Equal("Tank Farm", Field<Label>(datalog, "labelZoneName").Text);
+        }
+    }
+}
