@@ -113,7 +113,7 @@ namespace Tiger
 				return;
 			}
 
-			if (_Instrument.FlowData != null && _Instrument.FlowData.Length > 0)
+			if (_Instrument.FlowData != null)
 			{
 				Flow flow = new Flow();
 				try
