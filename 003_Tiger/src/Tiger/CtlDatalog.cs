@@ -194,7 +194,9 @@ namespace Tiger
                     orangecell.ForeColor = Color.Orange;
 
                     // Binding generates the grid columns, so the column loop below must run after
-                    // this assignment.
+                    // this assignment. Mono regenerates them when the handle is created, so the
+                    // handle is made first.
+                    IntPtr handle = dgvDatalog.Handle;
                     dgvDatalog.DataSource = _Session.Data;
                     ctlChart1.DataSource = _Session.Data;
 

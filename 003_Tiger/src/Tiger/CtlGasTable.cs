@@ -123,6 +123,9 @@ namespace Tiger
 
             ds.Tables.Add(table);
 
+            // Mono's grid regenerates its bound columns when its handle is created, which would
+            // drop the setup below on the first display, so the handle is made before binding.
+            IntPtr handle = this.dgvGasTable.Handle;
             this.dgvGasTable.DataSource = table;
 
             // Each load starts read-only with the insert/delete menu unchecked, so the two stay in
