@@ -436,7 +436,17 @@ namespace Tiger
 
         static public bool IsValidISG(string fname, Version versionNumber)
         {
-            System.DateTime dt = ReadISGFileVersion(fname);
+            System.DateTime dt;
+            try
+            {
+                dt = ReadISGFileVersion(fname);
+            }
+            catch (Exception e)
+            {
+                // A file that is not a gas table, such as an exported CSV, is simply not valid.
+                log.Error("Unable to read gas table " + fname, e);
+                return false;
+            }
 
             Version version403 = new Version("0.4.03");
             // Versions below 0.4.03 accept only tables dated before October 2011. Later versions
