@@ -126,6 +126,9 @@ namespace Tiger
             // Mono's grid regenerates its bound columns when its handle is created, which would
             // drop the setup below on the first display, so the handle is made before binding.
             IntPtr handle = this.dgvGasTable.Handle;
+            // Mono raises no DefaultValuesNeeded, so a row added by the grid takes ISL 1 from the
+            // table.
+            table.Columns["ISL"].DefaultValue = (Int32)1;
             this.dgvGasTable.DataSource = table;
 
             // Each load starts read-only with the insert/delete menu unchecked, so the two stay in
@@ -626,6 +629,13 @@ namespace Tiger
         {
             // New rows get ISL 1, so they fall outside the ISL 0 edit and delete restrictions.
             e.Row.Cells["ISL"].Value = (Int32)1;
+        }
+
+        private void dgvGasTable_UserAddedRow(object sender, DataGridViewRowEventArgs e)
+        {
+            // Mono's grid loses track of a new row that stays pending while it is edited, and
+            // throws when the cell is left. Committing the row at once makes it an ordinary row.
+            dgvGasTable.BindingContext[dgvGasTable.DataSource].EndCurrentEdit();
         }
 
         private void dgvGasTable_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
