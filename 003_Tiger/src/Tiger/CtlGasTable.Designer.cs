@@ -53,6 +53,7 @@ namespace Tiger
             this.dgvGasTable.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvGasTable_CellEndEdit);
             this.dgvGasTable.DefaultValuesNeeded += new System.Windows.Forms.DataGridViewRowEventHandler(this.dgvGasTable_DefaultValuesNeeded);
             this.dgvGasTable.UserAddedRow += new System.Windows.Forms.DataGridViewRowEventHandler(this.dgvGasTable_UserAddedRow);
+            this.dgvGasTable.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dgvGasTable_KeyDown);
             this.dgvGasTable.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgvGasTable_DataError);
             // 
             // menuStrip1

@@ -656,6 +656,21 @@ namespace Tiger
             }
         }
 
+        private void dgvGasTable_KeyDown(object sender, KeyEventArgs e)
+        {
+            // Mono deletes the selected rows on the Delete key without raising UserDeletingRow, so
+            // the rows that rule refuses are taken out of the selection before the grid deletes.
+            if (e.KeyCode != Keys.Delete || !dgvGasTable.AllowUserToDeleteRows)
+                return;
+            foreach (DataGridViewRow row in new System.Collections.ArrayList(dgvGasTable.SelectedRows))
+            {
+                DataGridViewRowCancelEventArgs args = new DataGridViewRowCancelEventArgs(row);
+                dgvGasTable_UserDeletingRow(dgvGasTable, args);
+                if (args.Cancel)
+                    row.Selected = false;
+            }
+        }
+
         private void LoadStripMenuItem_Click(object sender, EventArgs e)
         {
         }
