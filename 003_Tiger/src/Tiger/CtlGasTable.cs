@@ -690,6 +690,9 @@ namespace Tiger
         {
             for (Int32 i = 0; i < dgvGasTable.Rows.Count; i++)
             {
+                // The new row shown while inserting is not a gas.
+                if (dgvGasTable.Rows[i].IsNewRow)
+                    continue;
                 this.dgvGasTable[Language.GT_COL_Select, i].Value = (Boolean)true;
             }
         }
@@ -698,6 +701,8 @@ namespace Tiger
         {
             for (Int32 i = 0; i < dgvGasTable.Rows.Count; i++)
             {
+                if (dgvGasTable.Rows[i].IsNewRow)
+                    continue;
                 // Clears Select on every row except those named Isobutylene (compared without
                 // case) and rows whose gas name is not a string.
                 if (dgvGasTable[Language.GT_COL_Gas_name, i].Value.GetType() == "Isobutylene".GetType() &&
