@@ -30,7 +30,7 @@ namespace Tiger.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        protected TreeView Start()
+        protected virtual TreeView Start()
         {
             form = new FormMain();
             form.Show();
