@@ -138,10 +138,10 @@ namespace Tiger.Tests
         {
             string status = Path.Combine(fx.Device, "status.txt");
             File.WriteAllText(status, File.ReadAllText(status).Replace("V0.4.10", "V0.4.02"));
-            ShowGasTable();
+            Read();
             byte[] reference = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GasTable8.4.isg"));
             Assert.Equal(reference, File.ReadAllBytes(Path.Combine(fx.Device, "gastable.isg")));
-            Assert.Equal("8.4 Lamp Factor", grid.Columns[Language.GT_COL_8_4_lamp].HeaderText);
+            Assert.True(Global.MyInstrument.Gastable.is8point4Table());
         }
     }
 }
