@@ -15,7 +15,7 @@ namespace Tiger
 
         private void InitializeComponent()
         {
-            this.dgvGasTable = new System.Windows.Forms.DataGridView();
+            this.dgvGasTable = new GasTableGridView();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.menuToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.openToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -52,7 +52,6 @@ namespace Tiger
             this.dgvGasTable.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.dgvGasTable_CellBeginEdit);
             this.dgvGasTable.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvGasTable_CellEndEdit);
             this.dgvGasTable.DefaultValuesNeeded += new System.Windows.Forms.DataGridViewRowEventHandler(this.dgvGasTable_DefaultValuesNeeded);
-            this.dgvGasTable.UserAddedRow += new System.Windows.Forms.DataGridViewRowEventHandler(this.dgvGasTable_UserAddedRow);
             this.dgvGasTable.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dgvGasTable_KeyDown);
             this.dgvGasTable.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgvGasTable_DataError);
             // 

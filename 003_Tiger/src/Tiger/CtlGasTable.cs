@@ -126,8 +126,8 @@ namespace Tiger
             // Mono's grid regenerates its bound columns when its handle is created, which would
             // drop the setup below on the first display, so the handle is made before binding.
             IntPtr handle = this.dgvGasTable.Handle;
-            // Mono raises no DefaultValuesNeeded, so a row added by the grid takes ISL 1 from the
-            // table.
+            // Mono raises no DefaultValuesNeeded, so a row added through the grid's new row takes
+            // ISL 1 from the table.
             table.Columns["ISL"].DefaultValue = (Int32)1;
             this.dgvGasTable.DataSource = table;
 
@@ -631,13 +631,6 @@ namespace Tiger
             e.Row.Cells["ISL"].Value = (Int32)1;
         }
 
-        private void dgvGasTable_UserAddedRow(object sender, DataGridViewRowEventArgs e)
-        {
-            // Mono's grid loses track of a new row that stays pending while it is edited, and
-            // throws when the cell is left. Committing the row at once makes it an ordinary row.
-            dgvGasTable.BindingContext[dgvGasTable.DataSource].EndCurrentEdit();
-        }
-
         private void dgvGasTable_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
         {
             Int32 iv = 0;
@@ -709,6 +702,21 @@ namespace Tiger
                     !(String.Compare("Isobutylene", ((String)dgvGasTable[Language.GT_COL_Gas_name, i].Value), true) == 0))
                     this.dgvGasTable[Language.GT_COL_Select, i].Value = (Boolean)false;
             }
+        }
+    }
+
+    /// <summary>
+    /// The gas table's grid. Mono's grid turns its new row into a pending row of the bound table
+    /// that it loses track of once the row is left. Here a row is added to the table at once in
+    /// its place and the cursor moved onto it, so it is edited as an ordinary row.
+    /// </summary>
+    class GasTableGridView : DataGridView
+    {
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+            DataTable table = (DataTable)DataSource;
+            table.Rows.Add(table.NewRow());
+            CurrentCell = this[CurrentCell.ColumnIndex, NewRowIndex - 1];
         }
     }
 }
