@@ -97,6 +97,7 @@ namespace Tiger.Tests
             Func<DataRow> mygas = () => new Gastable().LoadISG(sent).Select("[" + Language.GT_COL_Gas_name + "] = 'Mygas'").FirstOrDefault();
             WaitFor(() => mygas() != null);
             Assert.Equal(1, mygas()["ISL"]);
+            Assert.Equal(Table.Rows.Count, grid.Rows.Count);
         }
 
         [Fact]
