@@ -30,7 +30,7 @@ namespace Tiger.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        protected TreeView Start()
+        protected virtual TreeView Start()
         {
             // The update checkers are the program's singletons; each test's main window gets its
             // own, as the program's one window does, so no earlier window's handlers run.

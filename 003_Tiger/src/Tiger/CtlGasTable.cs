@@ -123,6 +123,12 @@ namespace Tiger
 
             ds.Tables.Add(table);
 
+            // Mono's grid regenerates its bound columns when its handle is created, which would
+            // drop the setup below on the first display, so the handle is made before binding.
+            IntPtr handle = this.dgvGasTable.Handle;
+            // Mono raises no DefaultValuesNeeded, so a row added through the grid's new row takes
+            // ISL 1 from the table.
+            table.Columns["ISL"].DefaultValue = (Int32)1;
             this.dgvGasTable.DataSource = table;
 
             // Each load starts read-only with the insert/delete menu unchecked, so the two stay in
@@ -643,6 +649,21 @@ namespace Tiger
             }
         }
 
+        private void dgvGasTable_KeyDown(object sender, KeyEventArgs e)
+        {
+            // Mono deletes the selected rows on the Delete key without raising UserDeletingRow, so
+            // the rows that rule refuses are taken out of the selection before the grid deletes.
+            if (e.KeyCode != Keys.Delete || !dgvGasTable.AllowUserToDeleteRows)
+                return;
+            foreach (DataGridViewRow row in new System.Collections.ArrayList(dgvGasTable.SelectedRows))
+            {
+                DataGridViewRowCancelEventArgs args = new DataGridViewRowCancelEventArgs(row);
+                dgvGasTable_UserDeletingRow(dgvGasTable, args);
+                if (args.Cancel)
+                    row.Selected = false;
+            }
+        }
+
         private void LoadStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -662,6 +683,9 @@ namespace Tiger
         {
             for (Int32 i = 0; i < dgvGasTable.Rows.Count; i++)
             {
+                // The new row shown while inserting is not a gas.
+                if (dgvGasTable.Rows[i].IsNewRow)
+                    continue;
                 this.dgvGasTable[Language.GT_COL_Select, i].Value = (Boolean)true;
             }
         }
@@ -670,12 +694,29 @@ namespace Tiger
         {
             for (Int32 i = 0; i < dgvGasTable.Rows.Count; i++)
             {
+                if (dgvGasTable.Rows[i].IsNewRow)
+                    continue;
                 // Clears Select on every row except those named Isobutylene (compared without
                 // case) and rows whose gas name is not a string.
                 if (dgvGasTable[Language.GT_COL_Gas_name, i].Value.GetType() == "Isobutylene".GetType() &&
                     !(String.Compare("Isobutylene", ((String)dgvGasTable[Language.GT_COL_Gas_name, i].Value), true) == 0))
                     this.dgvGasTable[Language.GT_COL_Select, i].Value = (Boolean)false;
             }
+        }
+    }
+
+    /// <summary>
+    /// The gas table's grid. Mono's grid turns its new row into a pending row of the bound table
+    /// that it loses track of once the row is left. Here a row is added to the table at once in
+    /// its place and the cursor moved onto it, so it is edited as an ordinary row.
+    /// </summary>
+    class GasTableGridView : DataGridView
+    {
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+            DataTable table = (DataTable)DataSource;
+            table.Rows.Add(table.NewRow());
+            CurrentCell = this[CurrentCell.ColumnIndex, NewRowIndex - 1];
         }
     }
 }
