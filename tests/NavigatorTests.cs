@@ -51,6 +51,30 @@ namespace Tiger.Tests
             Field<Button>(calibration, "buttonSend").PerformClick();
             Assert.Equal(4321, BitConverter.ToInt32(File.ReadAllBytes(Path.Combine(fx.Device, "user.isc")), 14));
             Assert.Equal(File.ReadAllBytes(Path.Combine(fx.Device, "user.isc")), File.ReadAllBytes(Saved("user.isc")));
+
+            // A second saved instrument, without its factory points, opened offline while
+            // 12-3456 stays connected: its view starts empty and never writes the instrument.
+            string other = Path.Combine(fx.Root, "Instruments", "99-0002");
+            Directory.CreateDirectory(other);
+            foreach (string f in Directory.GetFiles(Saved("")))
+                File.Copy(f, Path.Combine(other, Path.GetFileName(f)));
+            File.Delete(Path.Combine(other, "Factory.isc"));
+            File.WriteAllText(Path.Combine(other, "status.txt"), File.ReadAllText(Saved("status.txt")).Replace("12-3456", "99-0002"));
+            form.Dispose();
+            navigator = Read();
+            navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,12-3456"].Nodes["Calibration"];
+            Application.DoEvents();
+            navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,99-0002"];
+            Application.DoEvents();
+            Field<Button>(Field<CtlConnect>(form, "connectControl"), "buttonSkip").PerformClick();
+            WaitFor(() => navigator.SelectedNode != null && navigator.SelectedNode.Name == "Summary,99-0002");
+            navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,99-0002"].Nodes["Calibration"];
+            Application.DoEvents();
+            calibration = Field<CtlCalibration>(form, "calibrationControl");
+            Assert.Equal("0", Field<Label>(calibration, "labelFactPoint2").Text);
+            Field<TextBox>(calibration, "tbUserPoint2").Text = "5555";
+            Field<Button>(calibration, "buttonSend").PerformClick();
+            Assert.Equal(4321, BitConverter.ToInt32(File.ReadAllBytes(Path.Combine(fx.Device, "user.isc")), 14));
         }
 
         [Fact]

@@ -47,8 +47,15 @@ namespace Tiger
         {
             InitializeComponent();
         }
-        public void LoadFromFiles(string factFileName, string userFileName)
+        /// <summary>
+        /// Each load starts from empty points, so a file that can't be read shows zeros. Send is
+        /// offered only for the connected instrument (online).
+        /// </summary>
+        public void LoadFromFiles(bool online, string factFileName, string userFileName)
         {
+            buttonSend.Enabled = online;
+            calFact = new CalData();
+            calUser = new CalData();
             LoadISCIntoCalData(factFileName, calFact);
             LoadISCIntoCalData(userFileName, calUser);
             // put calData into GUI

@@ -755,7 +755,7 @@ namespace Tiger
                     }
                 case "Calibration":
                     {
-                        calibrationControl.LoadFromFiles(Configuration.Folders.FactoryCalFile(Global.MyInstrument.SerialNo), Configuration.Folders.UserCalFile(Global.MyInstrument.SerialNo));
+                        calibrationControl.LoadFromFiles(Global.MyInstrument.online, Configuration.Folders.FactoryCalFile(Global.MyInstrument.SerialNo), Configuration.Folders.UserCalFile(Global.MyInstrument.SerialNo));
                         calibrationControl.Show();
                         break;
                     }
