@@ -87,6 +87,9 @@ namespace Tiger.Tests
             Menu("editToolStripMenuItem");
             int row = grid.NewRowIndex;
             grid.CurrentCell = grid[Language.GT_COL_Gas_name, row];
+            grid.CurrentCell = grid[Language.GT_COL_Gas_name, 0];
+            Assert.Equal(5, Table.Rows.Count);
+            grid.CurrentCell = grid[Language.GT_COL_Gas_name, row];
             Assert.True(grid.BeginEdit(true));
             grid.EditingControl.Text = "Mygas";
             grid[Language.GT_COL_Select, row].Value = true;

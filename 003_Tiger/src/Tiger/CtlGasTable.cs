@@ -706,17 +706,33 @@ namespace Tiger
     }
 
     /// <summary>
-    /// The gas table's grid. Mono's grid turns its new row into a pending row of the bound table
-    /// that it loses track of once the row is left. Here a row is added to the table at once in
-    /// its place and the cursor moved onto it, so it is edited as an ordinary row.
+    /// The gas table's grid. Mono's grid raises UserAddedRow as soon as the cursor enters its new
+    /// row and turns it into a pending row of the bound table that it loses track of once the row
+    /// is left. Under Mono the cursor is kept on the new row, which entering the row moves to the
+    /// last bound row, and nothing is added until an edit begins in it; then a row is added to the
+    /// table in its place and the cursor moved onto it, so it is edited as an ordinary row.
     /// </summary>
     class GasTableGridView : DataGridView
     {
+        static readonly bool mono = Type.GetType("Mono.Runtime") != null;
+
         protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
         {
-            DataTable table = (DataTable)DataSource;
-            table.Rows.Add(table.NewRow());
-            CurrentCell = this[CurrentCell.ColumnIndex, NewRowIndex - 1];
+            if (!mono)
+                base.OnUserAddedRow(e);
+            else if (CurrentCell.RowIndex != NewRowIndex)
+                CurrentCell = this[CurrentCell.ColumnIndex, NewRowIndex];
+        }
+
+        public override bool BeginEdit(bool selectAll)
+        {
+            if (mono && CurrentCell != null && CurrentCell.RowIndex == NewRowIndex && !CurrentCell.ReadOnly)
+            {
+                DataTable table = (DataTable)DataSource;
+                table.Rows.Add(table.NewRow());
+                CurrentCell = this[CurrentCell.ColumnIndex, NewRowIndex - 1];
+            }
+            return base.BeginEdit(selectAll);
         }
     }
 }
