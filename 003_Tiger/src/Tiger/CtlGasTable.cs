@@ -734,5 +734,13 @@ namespace Tiger
             }
             return base.BeginEdit(selectAll);
         }
+
+        protected override void OnCellContentClick(DataGridViewCellEventArgs e)
+        {
+            // A check box clicked in the new row is ticked in the row that its edit adds.
+            if (mono && e.RowIndex == NewRowIndex && Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn && BeginEdit(false))
+                e = new DataGridViewCellEventArgs(e.ColumnIndex, CurrentCell.RowIndex);
+            base.OnCellContentClick(e);
+        }
     }
 }
