@@ -708,9 +708,10 @@ namespace Tiger
     /// <summary>
     /// The gas table's grid. Mono's grid raises UserAddedRow as soon as the cursor enters its new
     /// row and turns it into a pending row of the bound table that it loses track of once the row
-    /// is left. Under Mono the cursor is kept on the new row, which entering the row moves to the
-    /// last bound row, and nothing is added until an edit begins in it; then a row is added to the
-    /// table in its place and the cursor moved onto it, so it is edited as an ordinary row.
+    /// is left; entering the row also moves the cursor to the last bound row. Under Mono the cursor
+    /// is put back on the new row and nothing is added until an edit begins in it; then a row is
+    /// added to the table in its place and the cursor moved onto it, so it is edited as an
+    /// ordinary row.
     /// </summary>
     class GasTableGridView : DataGridView
     {
