@@ -362,8 +362,10 @@ namespace Tiger
 
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                // The paints that the closed print dialog left pending run before the capture.
+                // The control is repainted after the print dialog closes: Refresh paints the view and
+                // marks its children, and DoEvents runs the children's paints, before the capture.
                 // Otherwise remains of the dialog could be copied from the screen into the printout.
+                this.Refresh();
                 Application.DoEvents();
                 printDocument1.PrinterSettings = dlg.PrinterSettings;
                 
