@@ -33,6 +33,16 @@ namespace Tiger.Tests
             foreach (string file in new[] { "status.txt", "features.isu", "config.iss", "gastable.isg", "datalog.isd", "Factory.isc" })
                 Assert.True(File.Exists(Path.Combine(folder, file)), file);
             Assert.Single(Directory.GetDirectories(Path.Combine(folder, "Snapshots")));
+
+            // Read again while the instrument is still busy with a firmware write, as the Firmware
+            // view's Send starts it: nothing is read and the window is not left locked.
+            Global.MyInstrument.FirmwareData = new byte[] { 1 };
+            Global.MyInstrument.FirmwareWriteBegin();
+            navigator.SelectedNode = navigator.Nodes["Connect"];
+            Application.DoEvents();
+            Field<Button>(Field<CtlConnect>(form, "connectControl"), "buttonRead").PerformClick();
+            Assert.True(navigator.Enabled);
+            WaitFor(() => !Global.MyInstrument.CommandRunning);
         }
 
         [Fact]

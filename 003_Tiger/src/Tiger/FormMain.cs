@@ -1141,8 +1141,9 @@ namespace Tiger
         #region Instrument reader state machine
 
         /// <summary>
-        /// Does nothing while the instrument is busy. Otherwise it drops the tree children of the
-        /// previously open instrument and closes it before opening the new one.
+        /// While the instrument is busy it only unlocks the GUI that ReadAll locked. Otherwise it
+        /// drops the tree children of the previously open instrument and closes it before opening
+        /// the new one.
         /// </summary>
         private void OpenInstrument(string serialNo, bool online)
         {
@@ -1171,6 +1172,10 @@ namespace Tiger
                 Global.MyInstrument.OpenCompleted += MyInstrument_OpenCompleted;
                 Global.MyInstrument.OpenBegin(serialNo, online);
 
+            }
+            else
+            {
+                UnlockGUI();
             }
         }
 
