@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using log4net.Appender;
+using log4net.Config;
 using Xunit;
 
 namespace Tiger.Tests
@@ -86,6 +88,18 @@ namespace Tiger.Tests
             Application.DoEvents();
             UCSnapshots snapshots = Field<System.Collections.ArrayList>(form, "_Snapshots").Cast<UCSnapshots>().Single();
             ToolStripMenuItem deleteSession = Field<ToolStripMenuItem>(Field<UCSessions>(snapshots, "_SessionsView"), "deleteSessionToolStripMenuItem");
+
+            // A folder in the way of the rewrite's temporary file: the user is told, both sessions stay.
+            string blocked = Path.Combine(Directory.GetDirectories(Saved("Snapshots")).Single(), "datalog.isd.tmp");
+            Directory.CreateDirectory(blocked);
+            MemoryAppender told = new MemoryAppender();
+            BasicConfigurator.Configure(told);
+            deleteSession.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text.EndsWith(" 1")).PerformClick();
+            log4net.LogManager.GetRepository().ResetConfiguration();
+            Assert.Contains(told.GetEvents(), e => e.RenderedMessage.Contains(Language.Failed_Delete));
+            Assert.Equal(2, deleteSession.DropDownItems.Count);
+            Directory.Delete(blocked);
+
             deleteSession.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text.EndsWith(" 1")).PerformClick();
 
             TreeNode sessions = snapshot.Nodes.Cast<TreeNode>().Single(n => n.Name.StartsWith("SnapshotSessions"));

@@ -213,13 +213,14 @@ namespace Tiger
       myfilename = System.IO.Path.Combine(myfilename, _snapshot_id);
       myfilename = System.IO.Path.Combine(myfilename, "datalog.isd");
       bool delete_me = false;
+      System.IO.StreamReader sr = null;
+      System.IO.StreamWriter sw = null;
       try
       {
-        System.IO.StreamReader sr;
         sr = new System.IO.StreamReader(myfilename);
         if (System.IO.File.Exists(myfilename + ".tmp"))
           System.IO.File.Delete(myfilename + ".tmp");
-        System.IO.StreamWriter sw = new System.IO.StreamWriter(myfilename + ".tmp");
+        sw = new System.IO.StreamWriter(myfilename + ".tmp");
 
         while (!sr.EndOfStream)
         {
@@ -252,8 +253,16 @@ namespace Tiger
       }
       catch (Exception e)
       {
-        // Errors are only logged, and the reload below still runs on whatever file is on disk.
+        // Errors are logged and shown; the reload below still runs on whatever file is on disk.
         log.Error("Exception deleting session " + session.sessionNo, e);
+        CubMessageBox.Show(Language.Failed_Delete + " - " + e.Message, Application.ProductName);
+      }
+      finally
+      {
+        if (sr != null)
+          sr.Close();
+        if (sw != null)
+          sw.Close();
       }
       listViewSessions.Items.Clear();
       _sessions.Clear();
