@@ -82,9 +82,12 @@ namespace Tiger.Tests
             Assert.Equal("firmware 0.4.11", File.ReadAllText(Path.Combine(filed, "T1_0411.bin")));
             Assert.Equal("Longer battery life", File.ReadAllText(Path.Combine(filed, "releasenotes.txt")));
 
+            CtlFirmware firmware = Field<CtlFirmware>(form, "firmwareControl");
+            bool shown = false;
+            firmware.VisibleChanged += delegate { shown = firmware.Visible; };
             navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,12-3456"].Nodes["Firmware"];
             Application.DoEvents();
-            CtlFirmware firmware = Field<CtlFirmware>(form, "firmwareControl");
+            Assert.True(shown);
             Assert.Equal(Language.New_firmware_is_available + Environment.NewLine + "0.4.11", Field<TextBox>(firmware, "tbNewFirmware").Text);
         }
 

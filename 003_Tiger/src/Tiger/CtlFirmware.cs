@@ -120,6 +120,7 @@ namespace Tiger
 
         protected override void OnVisibleChanged(EventArgs e)
         {
+            base.OnVisibleChanged(e);
             // Each visibility change re-runs the check. It replaces an older version picked from
             // the menu with the newest one offered, or clears the selection.
             CheckForNewFirmware();
@@ -196,6 +197,7 @@ namespace Tiger
                 FormReleaseNotes releaseForm = new FormReleaseNotes();
                 releaseForm.SetText(_detail.ReleaseNotes);
                 releaseForm.ShowDialog(this);
+                releaseForm.Dispose();
             }
         }
 
