@@ -219,6 +219,8 @@ namespace Tiger
             // handle is kept, so each click opens another window.
             userManualPath = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "Service Centre", "http://www.vendor.example/ServiceSupport/AuthorisedServiceCentres/tabid/107/Default.aspx");
 
+            if (webSupportProcess != null)
+                webSupportProcess.Dispose();
             webSupportProcess = new Process();
             SetOpener(webSupportProcess.StartInfo, userManualPath);
             try
@@ -237,6 +239,8 @@ namespace Tiger
 
             userManualPath = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "Adobe", "http://www.adobe.com/products/reader/");
 
+            if (adobeProcess != null)
+                adobeProcess.Dispose();
             adobeProcess = new Process();
             SetOpener(adobeProcess.StartInfo, userManualPath);
             try
@@ -398,6 +402,7 @@ namespace Tiger
                 FormReleaseNotes dlg = new FormReleaseNotes();
                 dlg.SetText(UpgradeChecker.GetChecker().NewVersion.ReleaseNotes);
                 dlg.ShowDialog(this);
+                dlg.Dispose();
             }
         }
 
@@ -458,6 +463,7 @@ namespace Tiger
                     CubMessageBox.Show(Language.ProblemExportingApplication + ex.Message);
                 }
             }
+            dlg.Dispose();
         }
 
         /// <summary>

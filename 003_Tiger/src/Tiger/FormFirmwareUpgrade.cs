@@ -78,6 +78,7 @@ namespace Tiger
 			fn.SetText(notes);
 
 			fn.ShowDialog(this);
+			fn.Dispose();
 		}
 
 		private void btnSend_Click(object sender, EventArgs e)
