@@ -610,7 +610,15 @@ namespace Tiger
         {
             if (_enabled)
             {
-                Directory.Delete(_snapshot, true);
+                try
+                {
+                    Directory.Delete(_snapshot, true);
+                }
+                catch (Exception ex)
+                {
+                    CubMessageBox.Show(Language.Failed_Delete + " - " + ex.Message, Application.ProductName);
+                    return;
+                }
                 OnDeleteEvent(new DeleteSnapshotEventArgs(_item));
                 base.OnExecuted(sender, e);
             }
@@ -664,6 +672,7 @@ namespace Tiger
                 {
                      CubMessageBox.Show(Language.Invalid_Gas_Table_For_this_Instrument);
                 }
+                ff.Dispose();
             
             }
             base.OnExecuted(sender, e);
@@ -710,7 +719,7 @@ namespace Tiger
                 }
                 catch (Exception)
                 {
-                    return 0;
+                    mydt = DateTime.Parse(Name);
                 }
             }
 
@@ -728,7 +737,7 @@ namespace Tiger
                 }
                 catch (Exception)
                 {
-                    return 0;
+                    dt = DateTime.Parse(((SnapShotItem)obj).Name);
                 }
             }
 
@@ -938,12 +947,20 @@ namespace Tiger
                 log.Error("Download cancelled");
                 return;
             }
+            if (e.Error != null)
+            {
+                log.Error("Download exception: " + e.Error.Message);
+                OnNewVersionDownloadFailedEvent("Internet connection unavailable");
+                return;
+            }
 
             try
             {
-                Ionic.Zip.ZipFile zf = new Ionic.Zip.ZipFile(_download_file);
-                zf.AddEntry("releasenotes.txt", _download_notes);
-                zf.Save();
+                using (Ionic.Zip.ZipFile zf = new Ionic.Zip.ZipFile(_download_file))
+                {
+                    zf.AddEntry("releasenotes.txt", _download_notes);
+                    zf.Save();
+                }
 
                 log.Debug("Downloaded " + _download_file);
 
