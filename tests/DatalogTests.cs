@@ -43,6 +43,23 @@ namespace Tiger.Tests
         }
 
         [Fact]
+        public void ChartLeavesALegendFontItIsGivenToItsOwner()
+        {
+            File.WriteAllText(Path.Combine(fx.Device, "datalog.csv"), Log);
+            ctlChart.CtlChart chart = Field<ctlChart.CtlChart>(Show(Read(), 1), "ctlChart1");
+            using (Font shared = new Font("Arial", 9))
+            {
+                // The chart's next layout replaces the font, and an axis is collected while it is in use.
+                Field<ctlChart.VAxis>(chart, "_vaxis").LegendFont = shared;
+                chart.Refresh();
+                new Action(() => new ctlChart.HAxis().LegendFont = shared)();
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                Assert.True(shared.GetHeight() > 0);
+            }
+        }
+
+        [Fact]
         public void EmptySessionOpensFirstAndAfterAnotherAndIgnoresChartClicks()
         {
             File.WriteAllText(Path.Combine(fx.Device, "datalog.csv"), Log);

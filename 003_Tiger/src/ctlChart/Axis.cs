@@ -19,6 +19,7 @@ namespace ctlChart
         private int tickLength = 5;
         private static double GATE = 0.0002;
         private Font legendFont;
+        protected bool ownsLegendFont;    // LayoutAxis made legendFont; a caller's font is left to the caller
         protected int offset;
         bool lined = false;
         #endregion
@@ -40,7 +41,7 @@ namespace ctlChart
         }
         ~Axis()
         {
-            if (legendFont != null)
+            if (legendFont != null && ownsLegendFont)
             {
                 legendFont.Dispose();
             }
@@ -250,6 +251,7 @@ namespace ctlChart
             set
             {
                 legendFont = value;
+                ownsLegendFont = false;
             }
         }
 

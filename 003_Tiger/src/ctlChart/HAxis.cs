@@ -294,10 +294,12 @@ namespace ctlChart
 
 			} while ((h > r.Height) && (font_size > 6));
 
-			// Rejected trial fonts are disposed in the loop, and the replaced font here.
-			if (LegendFont != null)
+			// Rejected trial fonts are disposed in the loop, and the replaced font here if the axis
+			// made it.
+			if (LegendFont != null && ownsLegendFont)
 				LegendFont.Dispose();
 			LegendFont = ff;
+			ownsLegendFont = true;
 			Location = new Rectangle(r.Left, r.Top, w, h);
 
 			return new Size(w, h);

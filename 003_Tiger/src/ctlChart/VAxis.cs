@@ -81,9 +81,10 @@ namespace ctlChart
 
 			} while ((w > r.Width) && (font_size > 6));
 
-			if (LegendFont != null)
+			if (LegendFont != null && ownsLegendFont)
 				LegendFont.Dispose();
 			LegendFont = ff;
+			ownsLegendFont = true;
 			Location = new Rectangle(r.Left, r.Top, r.Width, h);
 
 			return new Size(w, h);
