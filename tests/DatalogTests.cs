@@ -65,6 +65,8 @@ namespace Tiger.Tests
             File.WriteAllText(Path.Combine(fx.Device, "datalog.csv"), Log);
             TreeView navigator = Read();
             DateTime start = new DateTime(2024, 3, 4, 8, 0, 0);
+            using (CtlDatalog unloaded = new CtlDatalog())
+                Assert.Equal(default(DateTime), Click(Field<ctlChart.CtlChart>(unloaded, "ctlChart1"), start).MinimumDate);
             foreach (int session in new[] { 0, 1, 0 })
             {
                 CtlDatalog datalog = Show(navigator, session);

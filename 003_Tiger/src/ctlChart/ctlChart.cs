@@ -197,6 +197,9 @@ namespace ctlChart
                     switch (e.Button)
                     {
                         case MouseButtons.Left:
+                            // No reading can be picked before a session and its table are given.
+                            if (theSession == null || DataSource == null)
+                                break;
                             float x = p.X;
                             float xpos;
                             string sessionId;
