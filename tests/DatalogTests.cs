@@ -13,7 +13,7 @@ namespace Tiger.Tests
         const string Log =
             "Session,1,1,Empty Zone,2024-03-04 08:00:00,60,Good,ppm,50,25\nColumns,Isobutylene\nUnits,ppm\n" +
             "Session,1,2,Mine,2024-03-06 10:00:00,10,Good,ppm,20,10\nTiger,Select\nColumns,Benzene\nUnits,ppm\n" +
-            "0,5\n10,12.5\n20,25\n30,10\n40,20\n50,3.3\n60,> 200\n70,7.25\n";
+            "0,5\n10,12.5\n20,25\n30,10\n40,20\n50,3.3\n60,> 200\n70,7.25\n80,> 200\n";
 
         CtlDatalog Show(TreeView navigator, int session)
         {
@@ -40,6 +40,11 @@ namespace Tiger.Tests
             Assert.Equal(4, grid.CurrentCell.RowIndex);
             Assert.True(grid.Rows[4].Selected);
             Assert.False(grid.Rows[0].Selected);
+            // A pick past the closing over-range reading selects the reading before it, labelled with its time.
+            ctlChart.CtlChart chart = Field<ctlChart.CtlChart>(datalog, "ctlChart1");
+            Click(chart, new DateTime(2024, 3, 6, 10, 1, 30));
+            Assert.Equal(7, grid.CurrentCell.RowIndex);
+            Assert.Equal(grid.CurrentRow.Cells[0].Value, Field<string>(chart, "_currentReadingTime"));
         }
 
         [Fact]

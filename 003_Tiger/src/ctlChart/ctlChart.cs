@@ -532,6 +532,7 @@ namespace ctlChart
                     if (Single.TryParse((string)row[1], out read))
                     {
                         nearest_xpos = _haxis.GetPixel(read_date);
+                        nearest_datetime = read_date;
                         psession = position;
                         nearest_reading = read;
                     }
@@ -541,7 +542,6 @@ namespace ctlChart
                         if (position >= count - 1)
                         {
                             nearest_sessionRow = psession;
-                            nearest_datetime = read_date;
                             return;
                         }
                         position = position + big_step;
@@ -552,7 +552,6 @@ namespace ctlChart
                         if (position == 0)
                         {
                           nearest_sessionRow = psession;
-                          nearest_datetime = read_date;
                             return;
                         }
                         position = position - big_step;
@@ -563,7 +562,6 @@ namespace ctlChart
                         if (read_date == requested_date)
                         {
                             nearest_sessionRow = psession;
-                            nearest_datetime = read_date;
                             return;
                         }
                     }
