@@ -51,6 +51,7 @@ namespace ctlChart
                   Pen pen = new Pen(Color.Black, 1);
                   pen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
                   g.DrawLine(pen, x, clip.Top, x, clip.Bottom);
+                  pen.Dispose();
                   }
                }
             }

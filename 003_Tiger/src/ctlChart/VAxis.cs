@@ -35,6 +35,7 @@ namespace ctlChart
                   g.DrawLine(pen, clip.Left, y, clip.Right, y);
                   }
                }
+            pen.Dispose();
             }
           }
 

@@ -161,11 +161,12 @@ namespace ctlChart
 
           // The text starts 20 pixels left of the marker, with one line each for the reading, the
           // zone and the time.
-          g.DrawString(theSession.GasUOM + ": " + reading.ToString(), f, new SolidBrush(Color.Black), pos_x - 20, Top);
+          g.DrawString(theSession.GasUOM + ": " + reading.ToString(), f, Brushes.Black, pos_x - 20, Top);
           Top = Top + f.Height; 
-          g.DrawString(theSession.zoneName, f, new SolidBrush(Color.Black), pos_x - 20, Top);
+          g.DrawString(theSession.zoneName, f, Brushes.Black, pos_x - 20, Top);
           Top = Top + f.Height; 
-          g.DrawString(time, f, new SolidBrush(Color.Black), pos_x - 20, Top);
+          g.DrawString(time, f, Brushes.Black, pos_x - 20, Top);
+          f.Dispose();
         }
 
         void CtlChart_MouseClick(object sender, MouseEventArgs e)
@@ -237,18 +238,20 @@ namespace ctlChart
 
                         // Drawing over the cache clears the previous marker before the new one is
                         // drawn.
-                        DrawAll(this.CreateGraphics(), moved);
+                        Graphics g = this.CreateGraphics();
+                        DrawAll(g, moved);
                             if (sessionRow >= 0)
                             {
 
                                 DrawCurrentReading(
-                                  this.CreateGraphics(),
+                                  g,
                                   xpos,
                                   datetime.ToShortDateString() + " " + datetime.ToLongTimeString(),
                                   reading);
 
                                 OnDataPointSelectedEvent(new DataPointSelectedEventArgs(sessionId, sessionRow));
                             }
+                            g.Dispose();
                             break;
                         case MouseButtons.Right:
                             ZoomOut();
@@ -332,8 +335,8 @@ namespace ctlChart
 
             try
             {
-                Graphics g = this.CreateGraphics();
-                ShowSessionRow(g, sessionRow);
+                using (Graphics g = this.CreateGraphics())
+                    ShowSessionRow(g, sessionRow);
             }
             catch
             {
@@ -431,9 +434,12 @@ namespace ctlChart
             this.vScrollBarPanY.Height = this.ClientRectangle.Height - hScrollBarPanX.Height;
 
             // Dropping the bitmap forces DrawAll to allocate a new one at the new client size.
+            if (_screen != null)
+                _screen.Dispose();
             _screen = null;
             _currentValid = false;
-            DrawAll(this.CreateGraphics(), true);
+            using (Graphics g = this.CreateGraphics())
+                DrawAll(g, true);
         }
 
         /// <summary>
@@ -466,6 +472,7 @@ namespace ctlChart
 
                 DrawAxes(big);
                 DrawGraph(big);
+                big.Dispose();
             }
 
             g.DrawImageUnscaled(_screen, 0, 0);
@@ -1066,7 +1073,8 @@ namespace ctlChart
             Graphics g = this.CreateGraphics();
             // Copying the cached chart first erases the previous rectangle.
             DrawAll(g, false);
-            g.DrawRectangle(new Pen(Color.Red), _tracking_rectangle);
+            g.DrawRectangle(Pens.Red, _tracking_rectangle);
+            g.Dispose();
         }
 
         void CtlChart_MouseUp(object sender, MouseEventArgs e)
