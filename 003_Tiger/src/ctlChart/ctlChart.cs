@@ -228,7 +228,7 @@ namespace ctlChart
                                     // ShowSessionRow, applied only vertically, when the picked
                                     // reading falls outside the plot.
                                     double interval = (_vaxis.Maximum - _vaxis.Minimum) / _vaxis.Intervals;
-                                    double newmin = (int)(reading / interval) * interval;
+                                    double newmin = Math.Floor(reading / interval) * interval;
                                     double newmax = newmin + (_vaxis.Maximum - _vaxis.Minimum);
                                     _vaxis.AdjustScale(newmin, newmax);
                                     AdjustScrollBars();
@@ -308,8 +308,8 @@ namespace ctlChart
                     double interval = (_vaxis.Maximum - _vaxis.Minimum) / _vaxis.Intervals;
                     // The new minimum is snapped to a multiple of one axis interval. For a range
                     // of 0 to 10 with 10 intervals and a reading of 13.7, the window becomes 13 to
-                    // 23. The cast truncates toward zero, so -3.7 snaps to -3.
-                    double newmin = (int)(reading / interval) * interval;
+                    // 23. It is rounded down, so -3.7 snaps to -4.
+                    double newmin = Math.Floor(reading / interval) * interval;
                     double newmax = newmin + (_vaxis.Maximum - _vaxis.Minimum);
                     _vaxis.AdjustScale(newmin, newmax);
                     ypos = _vaxis.GetPixel((double)reading);
