@@ -324,8 +324,9 @@ namespace ctlChart
                 DrawAll(g, moved_horz | moved_vert);
                 DrawCurrentReading(g, xpos, (string)row[0], reading);
             }
-            catch
+            catch (Exception ex)
             {
+                log.Error("Exception showing data point", ex);
             }
         }
 
