@@ -172,7 +172,7 @@ namespace ctlChart
 			int lw;
 			int w=0;
 			double value;
-			for (int n=0; n < plotIntervals; n++)
+			for (int n=0; n <= plotIntervals; n++)
 				{
 				value = Minimum  + n * (Maximum - Minimum) / plotIntervals;
 				string label = FormatValue(value);
