@@ -285,7 +285,7 @@ namespace Tiger
             int y = e.MarginBounds.Y;
             int width = img.Width;
             int height = img.Height;
-            if (width / e.MarginBounds.Width > height / e.MarginBounds.Height)
+            if ((double)width / e.MarginBounds.Width > (double)height / e.MarginBounds.Height)
             {
                 width = e.MarginBounds.Width;
                 height = img.Height * e.MarginBounds.Width / img.Width;
@@ -296,10 +296,11 @@ namespace Tiger
                 width = img.Width * e.MarginBounds.Height / img.Height;
             }
 
-            // The image is drawn into the whole margin rectangle, so it is stretched to the page's
+            // The image fills the margin width or height, whichever it meets first, and keeps its
             // proportions.
-            Rectangle rect = new Rectangle(x, y, e.MarginBounds.Width, e.MarginBounds.Height);
+            Rectangle rect = new Rectangle(x, y, width, height);
             e.Graphics.DrawImage(img, rect);
+            img.Dispose();
 
         }
 
@@ -338,9 +339,12 @@ namespace Tiger
             BitBlt(dc2, 0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height - ctlHeader.Height, dc1, 0, ctlHeader.Height, 13369376);
             g.ReleaseHdc(dc1);
             gMyImage.ReleaseHdc(dc2);
+            gMyImage.Dispose();
+            g.Dispose();
 
             MemoryStream ms = new System.IO.MemoryStream();
             MyImage.Save(ms, ImageFormat.Jpeg);
+            MyImage.Dispose();
             streamToPrint = ms;
             ShowPreview();
 
