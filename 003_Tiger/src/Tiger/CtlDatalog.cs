@@ -606,7 +606,7 @@ namespace Tiger
 
         private void pictureBoxLower_Paint(object sender, PaintEventArgs e)
         {
-            Rectangle rect = pictureBoxUpper.ClientRectangle;
+            Rectangle rect = pictureBoxLower.ClientRectangle;
             e.Graphics.DrawLine(Pens.Orange, new Point(rect.Left, rect.Top + rect.Height / 2), new Point(rect.Right, rect.Top + rect.Height / 2));
         }
 
