@@ -51,6 +51,7 @@ namespace ctlChart
                   Pen pen = new Pen(Color.Black, 1);
                   pen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
                   g.DrawLine(pen, x, clip.Top, x, clip.Bottom);
+                  pen.Dispose();
                   }
                }
             }
@@ -294,10 +295,12 @@ namespace ctlChart
 
 			} while ((h > r.Height) && (font_size > 6));
 
-			// Rejected trial fonts are disposed in the loop, and the replaced font here.
-			if (LegendFont != null)
+			// Rejected trial fonts are disposed in the loop, and the replaced font here if the axis
+			// made it.
+			if (LegendFont != null && ownsLegendFont)
 				LegendFont.Dispose();
 			LegendFont = ff;
+			ownsLegendFont = true;
 			Location = new Rectangle(r.Left, r.Top, w, h);
 
 			return new Size(w, h);

@@ -35,6 +35,7 @@ namespace ctlChart
                   g.DrawLine(pen, clip.Left, y, clip.Right, y);
                   }
                }
+            pen.Dispose();
             }
           }
 
@@ -81,9 +82,10 @@ namespace ctlChart
 
 			} while ((w > r.Width) && (font_size > 6));
 
-			if (LegendFont != null)
+			if (LegendFont != null && ownsLegendFont)
 				LegendFont.Dispose();
 			LegendFont = ff;
+			ownsLegendFont = true;
 			Location = new Rectangle(r.Left, r.Top, r.Width, h);
 
 			return new Size(w, h);
@@ -170,7 +172,7 @@ namespace ctlChart
 			int lw;
 			int w=0;
 			double value;
-			for (int n=0; n < plotIntervals; n++)
+			for (int n=0; n <= plotIntervals; n++)
 				{
 				value = Minimum  + n * (Maximum - Minimum) / plotIntervals;
 				string label = FormatValue(value);

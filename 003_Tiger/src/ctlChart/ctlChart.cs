@@ -161,11 +161,12 @@ namespace ctlChart
 
           // The text starts 20 pixels left of the marker, with one line each for the reading, the
           // zone and the time.
-          g.DrawString(theSession.GasUOM + ": " + reading.ToString(), f, new SolidBrush(Color.Black), pos_x - 20, Top);
+          g.DrawString(theSession.GasUOM + ": " + reading.ToString(), f, Brushes.Black, pos_x - 20, Top);
           Top = Top + f.Height; 
-          g.DrawString(theSession.zoneName, f, new SolidBrush(Color.Black), pos_x - 20, Top);
+          g.DrawString(theSession.zoneName, f, Brushes.Black, pos_x - 20, Top);
           Top = Top + f.Height; 
-          g.DrawString(time, f, new SolidBrush(Color.Black), pos_x - 20, Top);
+          g.DrawString(time, f, Brushes.Black, pos_x - 20, Top);
+          f.Dispose();
         }
 
         void CtlChart_MouseClick(object sender, MouseEventArgs e)
@@ -197,6 +198,9 @@ namespace ctlChart
                     switch (e.Button)
                     {
                         case MouseButtons.Left:
+                            // No reading can be picked before a session and its table are given.
+                            if (theSession == null || DataSource == null)
+                                break;
                             float x = p.X;
                             float xpos;
                             string sessionId;
@@ -224,7 +228,7 @@ namespace ctlChart
                                     // ShowSessionRow, applied only vertically, when the picked
                                     // reading falls outside the plot.
                                     double interval = (_vaxis.Maximum - _vaxis.Minimum) / _vaxis.Intervals;
-                                    double newmin = (int)(reading / interval) * interval;
+                                    double newmin = Math.Floor(reading / interval) * interval;
                                     double newmax = newmin + (_vaxis.Maximum - _vaxis.Minimum);
                                     _vaxis.AdjustScale(newmin, newmax);
                                     AdjustScrollBars();
@@ -234,18 +238,20 @@ namespace ctlChart
 
                         // Drawing over the cache clears the previous marker before the new one is
                         // drawn.
-                        DrawAll(this.CreateGraphics(), moved);
+                        Graphics g = this.CreateGraphics();
+                        DrawAll(g, moved);
                             if (sessionRow >= 0)
                             {
 
                                 DrawCurrentReading(
-                                  this.CreateGraphics(),
+                                  g,
                                   xpos,
                                   datetime.ToShortDateString() + " " + datetime.ToLongTimeString(),
                                   reading);
 
                                 OnDataPointSelectedEvent(new DataPointSelectedEventArgs(sessionId, sessionRow));
                             }
+                            g.Dispose();
                             break;
                         case MouseButtons.Right:
                             ZoomOut();
@@ -302,8 +308,8 @@ namespace ctlChart
                     double interval = (_vaxis.Maximum - _vaxis.Minimum) / _vaxis.Intervals;
                     // The new minimum is snapped to a multiple of one axis interval. For a range
                     // of 0 to 10 with 10 intervals and a reading of 13.7, the window becomes 13 to
-                    // 23. The cast truncates toward zero, so -3.7 snaps to -3.
-                    double newmin = (int)(reading / interval) * interval;
+                    // 23. It is rounded down, so -3.7 snaps to -4.
+                    double newmin = Math.Floor(reading / interval) * interval;
                     double newmax = newmin + (_vaxis.Maximum - _vaxis.Minimum);
                     _vaxis.AdjustScale(newmin, newmax);
                     ypos = _vaxis.GetPixel((double)reading);
@@ -318,8 +324,9 @@ namespace ctlChart
                 DrawAll(g, moved_horz | moved_vert);
                 DrawCurrentReading(g, xpos, (string)row[0], reading);
             }
-            catch
+            catch (Exception ex)
             {
+                log.Error("Exception showing data point", ex);
             }
         }
 
@@ -329,8 +336,8 @@ namespace ctlChart
 
             try
             {
-                Graphics g = this.CreateGraphics();
-                ShowSessionRow(g, sessionRow);
+                using (Graphics g = this.CreateGraphics())
+                    ShowSessionRow(g, sessionRow);
             }
             catch
             {
@@ -428,9 +435,12 @@ namespace ctlChart
             this.vScrollBarPanY.Height = this.ClientRectangle.Height - hScrollBarPanX.Height;
 
             // Dropping the bitmap forces DrawAll to allocate a new one at the new client size.
+            if (_screen != null)
+                _screen.Dispose();
             _screen = null;
             _currentValid = false;
-            DrawAll(this.CreateGraphics(), true);
+            using (Graphics g = this.CreateGraphics())
+                DrawAll(g, true);
         }
 
         /// <summary>
@@ -463,6 +473,7 @@ namespace ctlChart
 
                 DrawAxes(big);
                 DrawGraph(big);
+                big.Dispose();
             }
 
             g.DrawImageUnscaled(_screen, 0, 0);
@@ -529,6 +540,7 @@ namespace ctlChart
                     if (Single.TryParse((string)row[1], out read))
                     {
                         nearest_xpos = _haxis.GetPixel(read_date);
+                        nearest_datetime = read_date;
                         psession = position;
                         nearest_reading = read;
                     }
@@ -538,7 +550,6 @@ namespace ctlChart
                         if (position >= count - 1)
                         {
                             nearest_sessionRow = psession;
-                            nearest_datetime = read_date;
                             return;
                         }
                         position = position + big_step;
@@ -549,7 +560,6 @@ namespace ctlChart
                         if (position == 0)
                         {
                           nearest_sessionRow = psession;
-                          nearest_datetime = read_date;
                             return;
                         }
                         position = position - big_step;
@@ -560,7 +570,6 @@ namespace ctlChart
                         if (read_date == requested_date)
                         {
                             nearest_sessionRow = psession;
-                            nearest_datetime = read_date;
                             return;
                         }
                     }
@@ -1065,7 +1074,8 @@ namespace ctlChart
             Graphics g = this.CreateGraphics();
             // Copying the cached chart first erases the previous rectangle.
             DrawAll(g, false);
-            g.DrawRectangle(new Pen(Color.Red), _tracking_rectangle);
+            g.DrawRectangle(Pens.Red, _tracking_rectangle);
+            g.Dispose();
         }
 
         void CtlChart_MouseUp(object sender, MouseEventArgs e)
