@@ -124,6 +124,38 @@ namespace Tiger.Tests
         }
 
         [Fact]
+        public void AnExposureLimitOfALibraryGasIsCappedByItsOwnReferenceInASortedGrid()
+        {
+            ShowGasTable();
+            Menu("editToolStripMenuItem");
+            grid.Sort(grid.Columns[Language.GT_COL_Gas_name], System.ComponentModel.ListSortDirection.Descending);
+            Func<string, object> edit = text =>
+            {
+                grid.CurrentCell = grid[Language.GT_COL_EH40_STEL_ppm, 0];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = text;
+                grid.EndEdit();
+                return grid[Language.GT_COL_EH40_STEL_ppm, 0].Value;
+            };
+            Assert.Equal("Toluene", grid[Language.GT_COL_Gas_name, 0].Value);
+            Assert.Equal(80f, edit("80"));
+            Assert.Equal(100f, edit("200"));
+
+            // Windows' grid keeps a cleared cell as DBNull and ends the edit; Mono's refuses the
+            // empty text, so the two steps are taken here. A cleared limit goes back to the
+            // reference, a cleared high alarm is raised to the low.
+            Func<string, object> clear = column =>
+            {
+                grid[column, 0].Value = DBNull.Value;
+                typeof(DataGridView).GetMethod("OnCellEndEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns[column].Index, 0) });
+                return grid[column, 0].Value;
+            };
+            Assert.Equal(100f, clear(Language.GT_COL_EH40_STEL_ppm));
+            Assert.Equal(50f, clear(Language.GT_COL_high_alarm_ppm));
+        }
+
+        [Fact]
         public void SelectAllAndNoneSkipTheNewRow()
         {
             ShowGasTable();

@@ -569,11 +569,14 @@ namespace Tiger
                     // Exposure limits on ISL 0 rows are capped by the reference copy. A value
                     // above the reference or below 0.001 is reset to the reference. For example,
                     // with a reference of 50, entering 75 or 0 gives 50, while entering 20 stays
-                    // 20. A reference of 0 or less leaves the entry unchecked.
-                    Single value = (Single)dgvGasTable.Rows[row].Cells[col].Value;
-                    // The reference is indexed by the grid's row and column index. Its rows and
+                    // 20. A reference of 0 or less leaves the entry unchecked. A cleared cell
+                    // counts as 0.
+                    Single value = dgvGasTable.Rows[row].Cells[col].Value as Single? ?? 0;
+                    // The reference is indexed by the bound table's row, which a sorted grid
+                    // shows at another index, and by the grid's column index. Its rows and
                     // columns must therefore stay in the same order as the bound table.
-                    Single max = (Single)_RefGastable.DataTable.Rows[row][col];
+                    DataRow bound = ((DataRowView)dgvGasTable.Rows[row].DataBoundItem).Row;
+                    Single max = (Single)_RefGastable.DataTable.Rows[bound.Table.Rows.IndexOf(bound)][col];
                     if (max > 0 && (value > max || value < 0.001))
                     {
                         dgvGasTable.Rows[row].Cells[col].Value = max;
@@ -583,11 +586,11 @@ namespace Tiger
                 {
                     // Alarm levels stay ordered within one unit. A high below the low is raised to
                     // the low, and a low above the high is lowered to the high. With a low of 10
-                    // ppm, entering a high of 5 ppm stores 10.
-                    Single value = (Single)dgvGasTable.Rows[row].Cells[col].Value;
+                    // ppm, entering a high of 5 ppm stores 10. A cleared cell counts as 0.
+                    Single value = dgvGasTable.Rows[row].Cells[col].Value as Single? ?? 0;
                     if (dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_high_alarm_ppm))
                     {
-                        Single low = (Single)dgvGasTable.Rows[row].Cells[Language.GT_COL_low_alarm_ppm].Value;
+                        Single low = dgvGasTable.Rows[row].Cells[Language.GT_COL_low_alarm_ppm].Value as Single? ?? 0;
                         if (value < low)
                         {
                             value = low;
@@ -596,7 +599,7 @@ namespace Tiger
                     }
                     else if (dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_low_alarm_ppm))
                     {
-                        Single high = (Single)dgvGasTable.Rows[row].Cells[Language.GT_COL_high_alarm_ppm].Value;
+                        Single high = dgvGasTable.Rows[row].Cells[Language.GT_COL_high_alarm_ppm].Value as Single? ?? 0;
                         if (value > high)
                         {
                             value = high;
@@ -605,7 +608,7 @@ namespace Tiger
                     }
                     else if (dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_high_alarm_mg))
                     {
-                        Single low = (Single)dgvGasTable.Rows[row].Cells[Language.GT_COL_low_alarm_mg].Value;
+                        Single low = dgvGasTable.Rows[row].Cells[Language.GT_COL_low_alarm_mg].Value as Single? ?? 0;
                         if (value < low)
                         {
                             value = low;
@@ -614,7 +617,7 @@ namespace Tiger
                     }
                     else if (dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_low_alarm_mg))
                     {
-                        Single high = (Single)dgvGasTable.Rows[row].Cells[Language.GT_COL_high_alarm_mg].Value;
+                        Single high = dgvGasTable.Rows[row].Cells[Language.GT_COL_high_alarm_mg].Value as Single? ?? 0;
                         if (value > high)
                         {
                             value = high;
