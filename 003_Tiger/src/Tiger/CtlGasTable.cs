@@ -95,7 +95,7 @@ namespace Tiger
             LoadStripMenuItem.Enabled = true;
             openToolStripMenuItem.Enabled = true;
             editToolStripMenuItem.Enabled = true;
-            sendStripMenuItem.Enabled = true;
+            sendStripMenuItem.Enabled = _Online;
         }
 
         public void Clear()
