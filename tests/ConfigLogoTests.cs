@@ -17,10 +17,11 @@ namespace Tiger.Tests
         }
 
         [Fact]
-        public void ConfigReadThenSendKeepsTheResponseFactorAndTheVolume()
+        public void ConfigReadThenSendKeepsTheResponseFactorTheVolumeAndTheClockSync()
         {
             Config config = DeviceConfig();
             config.CalibrationResponseFactor = 0.5;
+            config.ClockSync = Config.ClockSyncSetting.SyncUser;
             File.WriteAllBytes(Path.Combine(fx.Device, "config.ini"), config.GetBin());
             Assert.Equal(232, config.SoundVolume);
 
@@ -36,6 +37,7 @@ namespace Tiger.Tests
             config = DeviceConfig();
             Assert.Equal(0.5, config.CalibrationResponseFactor);
             Assert.Equal(232, config.SoundVolume);
+            Assert.Equal(Config.ClockSyncSetting.SyncUser, config.ClockSync);
         }
 
         [Fact]

@@ -542,6 +542,9 @@ namespace Tiger
 
             dtpTime.Value = config.TimeValue;
             dtpDate.Value = config.DateValue;
+            // Neither sync box checked is SyncLocal, as ApplyGUIToConfig reads them back.
+            cbClockSync.Checked = (config.ClockSync == Config.ClockSyncSetting.SyncGMT);
+            cbClockSyncUser.Checked = (config.ClockSync == Config.ClockSyncSetting.SyncUser);
             // The pickers are re-enabled on each load. Init calls EnableControls afterwards, so an
             // inhibited setup disables them again.
             dtpDate.Enabled = true;
