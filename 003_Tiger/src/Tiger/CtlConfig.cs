@@ -1046,15 +1046,9 @@ namespace Tiger
                 {
                     ListViewItem item = selectedItems[j];
 
+                    // The item's own index counts in the source list, not here: it goes in at the
+                    // place of the item it was dropped on.
                     int idx = index;
-                    if (item.Index < idx)
-                    {
-                        idx++;
-                    }
-                    else
-                    {
-                        idx = index;
-                    }
 
                     ListViewItem item2 = (ListViewItem)item.Clone();
                     ((ListView)sender).Items.Insert(idx, item2);
