@@ -41,7 +41,7 @@ namespace Tiger.Tests
         }
 
         [Fact]
-        public void RejectedLogoIsNotSent()
+        public void RejectedLogoIsNotSentAndOneOpenElsewhereIs()
         {
             string deviceLogo = Path.Combine(fx.Device, "logo.bmp");
             byte[] logo = File.ReadAllBytes(deviceLogo);
@@ -65,6 +65,18 @@ namespace Tiger.Tests
 
             Field<Button>(view, "buttonSend").PerformClick();
             WaitFor(() => navigator.Enabled);
+            Assert.Equal(logo, File.ReadAllBytes(deviceLogo));
+
+            // An accepted logo that another program holds open for reading is shown and sent.
+            string other = Path.Combine(fx.Root, "other.bmp");
+            logo[logo.Length - 1] ^= 0xFF;
+            File.WriteAllBytes(other, logo);
+            using (File.Open(other, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                view.LoadFromFile(true, other);
+                Field<Button>(view, "buttonSend").PerformClick();
+                WaitFor(() => navigator.Enabled);
+            }
             Assert.Equal(logo, File.ReadAllBytes(deviceLogo));
         }
     }

@@ -58,7 +58,7 @@ namespace Tiger
         {            
             _Online = online;
 
-            System.IO.FileStream fs = System.IO.File.Open(fileName, System.IO.FileMode.Open);
+            System.IO.FileStream fs = System.IO.File.Open(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
             Image image = Image.FromStream(fs);
             fs.Close();
            
@@ -88,7 +88,7 @@ namespace Tiger
         /// </summary>
         public byte[] GetLogoAsByteArray()
         {            
-            System.IO.Stream stream = System.IO.File.Open(_LogoFileName, System.IO.FileMode.Open);
+            System.IO.Stream stream = System.IO.File.Open(_LogoFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
             System.IO.BinaryReader reader = new System.IO.BinaryReader(stream);            
             byte[] data = reader.ReadBytes((int)stream.Length);
             reader.Close();
