@@ -51,6 +51,8 @@ namespace Tiger
 
         public void Clear() 
         {
+            if (pictureBoxLogo.Image != null)
+                pictureBoxLogo.Image.Dispose();
             pictureBoxLogo.Image = null;
         }
 
@@ -58,26 +60,30 @@ namespace Tiger
         {            
             _Online = online;
 
-            System.IO.FileStream fs = System.IO.File.Open(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
-            Image image = Image.FromStream(fs);
-            fs.Close();
+            Image image;
+            using (System.IO.FileStream fs = System.IO.File.Open(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
+                image = Image.FromStream(fs);
            
             // Size is checked before colour depth, so a file wrong in both reports only the size.
             if (image.Width != 128 || image.Height != 64)
             {
                 CubMessageBox.Show(Language.Image_is_not_the_correct_size + " (128 x 64)",
                     Application.ProductName);
+                image.Dispose();
             }
             else if (image.PixelFormat != System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
             {
                 CubMessageBox.Show(Language.Image_is_not_the_correct_colour_depth + " (1 bpp)",
                     Application.ProductName);
+                image.Dispose();
             }
             else
             {
                 // Only an accepted image's file is kept for Send; a rejected one leaves the
                 // previous logo and its file in place.
                 _LogoFileName = fileName;
+                if (pictureBoxLogo.Image != null)
+                    pictureBoxLogo.Image.Dispose();
                 pictureBoxLogo.Image = image;
             }            
         }
@@ -107,7 +113,15 @@ namespace Tiger
 
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
-                LoadFromFile(_Online, openFileDialog.FileName);
+                // A file that is not an image throws; it is reported like a logo that fails to read.
+                try
+                {
+                    LoadFromFile(_Online, openFileDialog.FileName);
+                }
+                catch (Exception ex)
+                {
+                    CubMessageBox.Show(Language.Problem_reading_logo + " - " + ex.Message, Application.ProductName);
+                }
             }
         }
 
