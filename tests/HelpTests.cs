@@ -120,5 +120,29 @@ namespace Tiger.Tests
 
             Assert.Equal("Invalid flow calibration settings", Field<TextBox>(service, "textBoxResult").Text);
         }
+
+        [Fact]
+        public void ServiceDefaultSendsADefaultLogoThatAnotherProgramHoldsOpen()
+        {
+            string folder = Path.Combine(fx.Root, "Instruments", "Default");
+            Directory.CreateDirectory(folder);
+            byte[] logo = File.ReadAllBytes(Path.Combine(fx.Device, "logo.bmp"));
+            logo[logo.Length - 1] ^= 0xFF;
+            File.WriteAllBytes(Path.Combine(folder, "logo.bmp"), logo);
+            Start();
+            // As FormMain does behind the FieldService licence.
+            UCService service = Field<UCService>(form, "_ServiceView");
+            service.Init(fx.OpenOnline());
+            service.Show();
+            Application.DoEvents();
+
+            CubMessageBox.AutoAnswer = DialogResult.Yes;
+            using (File.Open(Path.Combine(folder, "logo.bmp"), FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Field<Button>(service, "btnDefault").PerformClick();
+                WaitFor(() => Field<TreeView>(form, "treeViewNavigator").Enabled);
+            }
+            Assert.Equal(logo, File.ReadAllBytes(Path.Combine(fx.Device, "logo.bmp")));
+        }
     }
 }

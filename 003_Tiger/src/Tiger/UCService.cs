@@ -246,7 +246,7 @@ namespace Tiger
 
         private Byte[] GetLogoAsByteArray(string def_folder)
         {
-            Stream stream = File.Open(Path.Combine(def_folder, "logo.bmp"), FileMode.Open);
+            Stream stream = File.Open(Path.Combine(def_folder, "logo.bmp"), FileMode.Open, FileAccess.Read, FileShare.Read);
             BinaryReader reader = new BinaryReader(stream);
             byte[] bytes = reader.ReadBytes((int)stream.Length);
             reader.Close();
