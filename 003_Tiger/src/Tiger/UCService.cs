@@ -157,7 +157,9 @@ namespace Tiger
                     return;
                 if (SendDefaultConfig())
                     return;
-                SendDefaultGasTable();
+                // With none of the three files in the folder nothing is sent, and the user is told so.
+                if (!SendDefaultGasTable())
+                    CubMessageBox.Show(Language.Default_not_sent);
             }
         }
 
