@@ -40,8 +40,12 @@ namespace Tiger.Tests
         public void CalibrationShowsTheSavedPointsAndSendWritesTheUserPoints()
         {
             TreeView navigator = Read();
-            navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,12-3456"].Nodes["Calibration"];
-            Application.DoEvents();
+            // The saved points are shown while another program holds user.isc open for reading.
+            using (File.Open(Saved("user.isc"), FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,12-3456"].Nodes["Calibration"];
+                Application.DoEvents();
+            }
             CtlCalibration calibration = Field<CtlCalibration>(form, "calibrationControl");
             Assert.True(calibration.Visible);
             TextBox point2 = Field<TextBox>(calibration, "tbUserPoint2");
@@ -53,7 +57,8 @@ namespace Tiger.Tests
             Assert.Equal(File.ReadAllBytes(Path.Combine(fx.Device, "user.isc")), File.ReadAllBytes(Saved("user.isc")));
 
             // A second saved instrument, without its factory points, opened offline while
-            // 12-3456 stays connected: its view starts empty and never writes the instrument.
+            // 12-3456 stays connected: its view starts empty, says so, and never writes the
+            // instrument.
             string other = Path.Combine(fx.Root, "Instruments", "99-0002");
             Directory.CreateDirectory(other);
             foreach (string f in Directory.GetFiles(Saved("")))
@@ -68,8 +73,18 @@ namespace Tiger.Tests
             Application.DoEvents();
             Field<Button>(Field<CtlConnect>(form, "connectControl"), "buttonSkip").PerformClick();
             WaitFor(() => navigator.SelectedNode != null && navigator.SelectedNode.Name == "Summary,99-0002");
-            navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,99-0002"].Nodes["Calibration"];
-            Application.DoEvents();
+            var messages = new log4net.Appender.MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(messages);
+            try
+            {
+                navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,99-0002"].Nodes["Calibration"];
+                Application.DoEvents();
+            }
+            finally
+            {
+                log4net.LogManager.ResetConfiguration();
+            }
+            Assert.Contains(messages.GetEvents(), e => e.RenderedMessage.Contains(Language.File_not_found_or_corrupt));
             calibration = Field<CtlCalibration>(form, "calibrationControl");
             Assert.Equal("0", Field<Label>(calibration, "labelFactPoint2").Text);
             Field<TextBox>(calibration, "tbUserPoint2").Text = "5555";

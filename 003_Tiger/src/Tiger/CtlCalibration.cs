@@ -48,8 +48,8 @@ namespace Tiger
             InitializeComponent();
         }
         /// <summary>
-        /// Each load starts from empty points, so a file that can't be read shows zeros. Send is
-        /// offered only for the connected instrument (online).
+        /// Each load starts from empty points, so a file that can't be read shows zeros and is
+        /// reported. Send is offered only for the connected instrument (online).
         /// </summary>
         public void LoadFromFiles(bool online, string factFileName, string userFileName)
         {
@@ -74,7 +74,7 @@ namespace Tiger
             Stream stream = null;
             try
             {
-                stream = File.Open(fname, FileMode.Open);
+                stream = File.Open(fname, FileMode.Open, FileAccess.Read, FileShare.Read);
                 BinaryReader br = new BinaryReader(stream);
                 byte[] tsBytes = br.ReadBytes(6);
                 // Byte 0 is the year minus 2000, and bytes 1 to 5 are month, day, hour, minute and
@@ -94,6 +94,7 @@ namespace Tiger
             }
             catch
             {
+                CubMessageBox.Show(Language.File_not_found_or_corrupt + " - " + fname, Application.ProductName);
             }
             finally
             {
