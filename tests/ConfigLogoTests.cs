@@ -17,10 +17,11 @@ namespace Tiger.Tests
         }
 
         [Fact]
-        public void ConfigReadThenSendKeepsTheResponseFactorAndTheVolume()
+        public void ConfigReadThenSendKeepsTheResponseFactorTheVolumeAndTheClockSync()
         {
             Config config = DeviceConfig();
             config.CalibrationResponseFactor = 0.5;
+            config.ClockSync = Config.ClockSyncSetting.SyncUser;
             File.WriteAllBytes(Path.Combine(fx.Device, "config.ini"), config.GetBin());
             Assert.Equal(232, config.SoundVolume);
 
@@ -36,10 +37,11 @@ namespace Tiger.Tests
             config = DeviceConfig();
             Assert.Equal(0.5, config.CalibrationResponseFactor);
             Assert.Equal(232, config.SoundVolume);
+            Assert.Equal(Config.ClockSyncSetting.SyncUser, config.ClockSync);
         }
 
         [Fact]
-        public void RejectedLogoIsNotSent()
+        public void RejectedLogoIsNotSentAndOneOpenElsewhereIs()
         {
             string deviceLogo = Path.Combine(fx.Device, "logo.bmp");
             byte[] logo = File.ReadAllBytes(deviceLogo);
@@ -63,6 +65,18 @@ namespace Tiger.Tests
 
             Field<Button>(view, "buttonSend").PerformClick();
             WaitFor(() => navigator.Enabled);
+            Assert.Equal(logo, File.ReadAllBytes(deviceLogo));
+
+            // An accepted logo that another program holds open for reading is shown and sent.
+            string other = Path.Combine(fx.Root, "other.bmp");
+            logo[logo.Length - 1] ^= 0xFF;
+            File.WriteAllBytes(other, logo);
+            using (File.Open(other, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                view.LoadFromFile(true, other);
+                Field<Button>(view, "buttonSend").PerformClick();
+                WaitFor(() => navigator.Enabled);
+            }
             Assert.Equal(logo, File.ReadAllBytes(deviceLogo));
         }
     }

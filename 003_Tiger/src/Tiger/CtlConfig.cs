@@ -542,6 +542,9 @@ namespace Tiger
 
             dtpTime.Value = config.TimeValue;
             dtpDate.Value = config.DateValue;
+            // Neither sync box checked is SyncLocal, as ApplyGUIToConfig reads them back.
+            cbClockSync.Checked = (config.ClockSync == Config.ClockSyncSetting.SyncGMT);
+            cbClockSyncUser.Checked = (config.ClockSync == Config.ClockSyncSetting.SyncUser);
             // The pickers are re-enabled on each load. Init calls EnableControls afterwards, so an
             // inhibited setup disables them again.
             dtpDate.Enabled = true;
@@ -1043,15 +1046,9 @@ namespace Tiger
                 {
                     ListViewItem item = selectedItems[j];
 
+                    // The item's own index counts in the source list, not here: it goes in at the
+                    // place of the item it was dropped on.
                     int idx = index;
-                    if (item.Index < idx)
-                    {
-                        idx++;
-                    }
-                    else
-                    {
-                        idx = index;
-                    }
 
                     ListViewItem item2 = (ListViewItem)item.Clone();
                     ((ListView)sender).Items.Insert(idx, item2);

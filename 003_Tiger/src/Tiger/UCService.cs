@@ -157,7 +157,9 @@ namespace Tiger
                     return;
                 if (SendDefaultConfig())
                     return;
-                SendDefaultGasTable();
+                // With none of the three files in the folder nothing is sent, and the user is told so.
+                if (!SendDefaultGasTable())
+                    CubMessageBox.Show(Language.Default_not_sent);
             }
         }
 
@@ -246,7 +248,7 @@ namespace Tiger
 
         private Byte[] GetLogoAsByteArray(string def_folder)
         {
-            Stream stream = File.Open(Path.Combine(def_folder, "logo.bmp"), FileMode.Open);
+            Stream stream = File.Open(Path.Combine(def_folder, "logo.bmp"), FileMode.Open, FileAccess.Read, FileShare.Read);
             BinaryReader reader = new BinaryReader(stream);
             byte[] bytes = reader.ReadBytes((int)stream.Length);
             reader.Close();
