@@ -50,7 +50,6 @@ namespace Tiger.Tests
         {
             Instrument instrument = fx.OpenOnline();
             Assert.Equal(1, instrument.ConfigRead());
-            instrument.Config.SetBin(instrument.ConfigData);
             instrument.Config.StartupText = "HELLO";
             instrument.Config.BacklightTimer = 17;
             instrument.Config.ZoneName[5] = "TANK 5";
@@ -58,7 +57,6 @@ namespace Tiger.Tests
 
             Instrument again = fx.OpenOnline();
             Assert.Equal(1, again.ConfigRead());
-            again.Config.SetBin(again.ConfigData);
             Assert.Equal("HELLO", again.Config.StartupText);
             Assert.Equal(17, again.Config.BacklightTimer);
             Assert.Equal("TANK 5", again.Config.ZoneName[5]);

@@ -372,6 +372,7 @@ namespace Tiger
             if (online)
             {
                 ConfigData = T1Dll.ConfigRead();
+                if (ConfigData != null) _Config.SetBin(ConfigData);
             }
             else
             {
