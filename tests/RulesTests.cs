@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using Xunit;
 
 namespace Tiger.Tests
@@ -32,15 +34,21 @@ namespace Tiger.Tests
                 "5,9.9\n" +                                            // reading before any session
                 "Session,2,7,Zone X,2024-03-05 09:00:00,60,Good\n" +   // not a version 1 header
                 "Session,1,8,Zone Y,2024-03-05\n" +                    // too few fields
-                "Session,1,9,Zone Z,not a date,10,Good,ppm,50,25,0,5000\n" +
+                "Session,1,9,Zone Z,not a date,10,Good,ppm,50.5,25.5,0,5000\n" +
                 "0,1.5\n10,> 200\n" +
                 "Session,1,9,Zone Z,2024-03-05 10:00:00,10,Good\n";    // same session number continues
-            ArrayList sessions = Session.GetSessions(log, true);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");   // comma decimals
+            ArrayList sessions;
+            try { sessions = Session.GetSessions(log, true); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
             Assert.Single(sessions);
             Session s = (Session)sessions[0];
             Assert.Equal("9", s.sessionNo);
             Assert.Equal(new DateTime(1980, 1, 1), s.startTime);
             Assert.Equal(5.0, s.eventThreshold);
+            Assert.Equal(50.5, s.upperAlarm);
+            Assert.Equal(25.5, s.lowerAlarm);
             Assert.Equal(2, s.Data.Rows.Count);
             Assert.Equal("> 200", s.maxReadingAsString);
         }

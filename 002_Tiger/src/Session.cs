@@ -170,10 +170,10 @@ namespace Tiger
 										currentSession.GasUOM = fields[7];
 										if(fields.Length > 8)
 										{
-											double.TryParse(fields[8], out currentSession.upperAlarm);
+											double.TryParse(fields[8], System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out currentSession.upperAlarm);
 											if(fields.Length > 9)
 											{
-												double.TryParse(fields[9], out currentSession.lowerAlarm);
+												double.TryParse(fields[9], System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out currentSession.lowerAlarm);
 												if(fields.Length > 10)
 												{
 													if (fields.Length > 11)
