@@ -178,9 +178,12 @@ namespace Tiger
 												{
 													if (fields.Length > 11)
 													{
-														double.TryParse(fields[11], out currentSession.eventThreshold);
-														currentSession.eventThreshold /= 1000;
-														currentSession.eventLogging = true;
+														double threshold;
+														if (double.TryParse(fields[11], System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out threshold))
+														{
+															currentSession.eventThreshold = threshold / 1000;
+															currentSession.eventLogging = true;
+														}
 													}
 													else
 														currentSession.eventLogging = false;
