@@ -233,7 +233,9 @@ namespace Tiger
 						else if(char.IsDigit(line[0]) && currentSession != null)
 						{
 							string[] readingFields = line.Trim().Split(",".ToCharArray());
-							int adjust = int.Parse(readingFields[0]);
+							int adjust;
+							if (!int.TryParse(readingFields[0], out adjust))
+								continue;
 							DateTime dt = currentSession.startTime.AddSeconds(adjust);
 							string[] dRow = new string[2];
 							dRow[0] = dt.ToShortDateString() + " " + dt.ToLongTimeString();
