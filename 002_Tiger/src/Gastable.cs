@@ -476,6 +476,7 @@ namespace Tiger
             Clear();
 
             _dt = new System.Data.DataTable();
+            FileStream fs = null;
             try
             {
                 if (File.Exists(fname))
@@ -539,7 +540,7 @@ namespace Tiger
                     _dt.Columns.Add(Language.GC_COL_FRENCH_NAME, typeof(string));
                     _dt.Columns.Add(Language.GC_COL_GERMAN_NAME, typeof(string));
 
-                    FileStream fs = File.OpenRead(fname);
+                    fs = File.OpenRead(fname);
                     BinaryReader br = new BinaryReader(fs);
 
                     // read version number //
@@ -697,8 +698,10 @@ namespace Tiger
 
                 }
             }
-            catch
+            catch (Exception e)
             {
+                log.Error("ISG file - exception reading " + fname, e);
+                if (fs != null) fs.Close();
                 _dt = null;
             }
             return _dt;
@@ -712,11 +715,12 @@ namespace Tiger
         public void LoadAdditionalISG(string filename)
         {
             int nColumnsIndex = 0;
+            FileStream fs = null;
             try
             {
                 if (File.Exists(filename))
                 {
-                    FileStream fs = File.OpenRead(filename);
+                    fs = File.OpenRead(filename);
                     System.IO.BinaryReader br = new System.IO.BinaryReader(fs);
 
                     GastableRowAdditionalStruct grad = new GastableRowAdditionalStruct();
@@ -753,14 +757,14 @@ namespace Tiger
             catch (Exception e)
             {
                 log.Error("LoadAdditionalISG file - exception decoding", e);
+                if (fs != null) fs.Close();
             }
         }
         
         public void SaveISG(string fname)
         {
-            System.IO.BinaryWriter fs = new System.IO.BinaryWriter(File.Open(fname, FileMode.Create));
-            fs.Write(this.GetAsInstrumentData());
-            fs.Close();
+            using (System.IO.BinaryWriter fs = new System.IO.BinaryWriter(File.Open(fname, FileMode.Create)))
+                fs.Write(this.GetAsInstrumentData());
         }
 
         /// <summary>
