@@ -402,6 +402,8 @@ namespace Tiger
                     LoadISG(filename);
 
                     // we want to check that this version is valid - first record should be acetaldehyde
+                    if (_dt == null || _dt.Rows.Count == 0)
+                        continue;
                     string gasname = _dt.Rows[0][Language.GT_COL_Gas_name].ToString();
                     if (String.Equals("Acetaldehyde", gasname))
                         return true;
