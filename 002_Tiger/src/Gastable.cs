@@ -783,7 +783,7 @@ namespace Tiger
 
         /// <summary>
         /// The buffer must have the ISG file layout. It goes through a temp file so that LoadISG's
-        /// file parsing can be reused. The temp file is not deleted here.
+        /// file parsing can be reused. The temp file is deleted once it is loaded.
         /// </summary>
         public void SetFromInstrumentData(Byte[] data)
         {
@@ -796,6 +796,7 @@ namespace Tiger
             fs.Close();
 
             LoadISG(fname);
+            File.Delete(fname);
         }
         public Byte[] GetAsInstrumentData()
         {
