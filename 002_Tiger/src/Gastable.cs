@@ -302,16 +302,22 @@ namespace Tiger
 
                 OdbcConnection conn = new OdbcConnection(connectionString);
 
-                conn.Open();
-                OdbcDataAdapter da = new OdbcDataAdapter("SELECT * FROM [" + file + "]", conn);
-                // Fill matches the CSV headings to the predefined columns by name. A heading that
-                // matches no column adds a new string-typed column, and its values never reach the
-                // typed fields.
-                da.Fill(_dt);
-                conn.Close();
+                try
+                {
+                    conn.Open();
+                    OdbcDataAdapter da = new OdbcDataAdapter("SELECT * FROM [" + file + "]", conn);
+                    // Fill matches the CSV headings to the predefined columns by name. A heading that
+                    // matches no column adds a new string-typed column, and its values never reach the
+                    // typed fields.
+                    da.Fill(_dt);
+                }
+                finally
+                {
+                    conn.Close();
 
-                // clean up temp file //
-                File.Delete(tempFile);
+                    // clean up temp file //
+                    File.Delete(tempFile);
+                }
 
                 Valid = true;
             }
