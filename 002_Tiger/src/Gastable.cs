@@ -651,8 +651,8 @@ namespace Tiger
                             dr[dc21] = (float)grs.NIOSH_MG[0] / 1000;	    // MG/M3 STEL and TWA values for NIOSH. STEL first * 1000
                             dr[dc22] = (float)grs.NIOSH_MG[1] / 1000;
 
-                            // Group is divided by 1000 on load, while the write side does not
-                            // round it. That is why 2999 reads back as 2.999.
+                            // Group is divided by 1000 on load, and the write side rounds it
+                            // back, so 2999 reads back as 2.999 and is written as 2999 again.
                             dr[dc23] = (float)grs.Group / 1000;				// gas group identifier
                             dr[dc24] = grs.ISL;                             // PID Internal Standard Library index value
                             dr[dc25] = (float)grs.LEL / 1000;				// %LEL value * 1000
@@ -1040,7 +1040,7 @@ namespace Tiger
                 else grs.NIOSH_MG[1] = 0;
 
                 if (_dtLocal.Rows[nRow]["GROU"] is float)
-                    grs.Group = (int)(((float)_dtLocal.Rows[nRow]["GROU"] * 1000.0f));			// gas group identifier
+                    grs.Group = (int)(((float)_dtLocal.Rows[nRow]["GROU"] * 1000.0f) + 0.5);			// gas group identifier
                 else grs.Group = 0;
 
                 if (_dtLocal.Rows[nRow]["ISL"] is int)
