@@ -302,16 +302,22 @@ namespace Tiger
 
                 OdbcConnection conn = new OdbcConnection(connectionString);
 
-                conn.Open();
-                OdbcDataAdapter da = new OdbcDataAdapter("SELECT * FROM [" + file + "]", conn);
-                // Fill matches the CSV headings to the predefined columns by name. A heading that
-                // matches no column adds a new string-typed column, and its values never reach the
-                // typed fields.
-                da.Fill(_dt);
-                conn.Close();
+                try
+                {
+                    conn.Open();
+                    OdbcDataAdapter da = new OdbcDataAdapter("SELECT * FROM [" + file + "]", conn);
+                    // Fill matches the CSV headings to the predefined columns by name. A heading that
+                    // matches no column adds a new string-typed column, and its values never reach the
+                    // typed fields.
+                    da.Fill(_dt);
+                }
+                finally
+                {
+                    conn.Close();
 
-                // clean up temp file //
-                File.Delete(tempFile);
+                    // clean up temp file //
+                    File.Delete(tempFile);
+                }
 
                 Valid = true;
             }
@@ -402,6 +408,8 @@ namespace Tiger
                     LoadISG(filename);
 
                     // we want to check that this version is valid - first record should be acetaldehyde
+                    if (_dt == null || _dt.Rows.Count == 0)
+                        continue;
                     string gasname = _dt.Rows[0][Language.GT_COL_Gas_name].ToString();
                     if (String.Equals("Acetaldehyde", gasname))
                         return true;
@@ -476,6 +484,7 @@ namespace Tiger
             Clear();
 
             _dt = new System.Data.DataTable();
+            FileStream fs = null;
             try
             {
                 if (File.Exists(fname))
@@ -539,7 +548,7 @@ namespace Tiger
                     _dt.Columns.Add(Language.GC_COL_FRENCH_NAME, typeof(string));
                     _dt.Columns.Add(Language.GC_COL_GERMAN_NAME, typeof(string));
 
-                    FileStream fs = File.OpenRead(fname);
+                    fs = File.OpenRead(fname);
                     BinaryReader br = new BinaryReader(fs);
 
                     // read version number //
@@ -642,8 +651,8 @@ namespace Tiger
                             dr[dc21] = (float)grs.NIOSH_MG[0] / 1000;	    // MG/M3 STEL and TWA values for NIOSH. STEL first * 1000
                             dr[dc22] = (float)grs.NIOSH_MG[1] / 1000;
 
-                            // Group is divided by 1000 on load, while the write side does not
-                            // round it. That is why 2999 reads back as 2.999.
+                            // Group is divided by 1000 on load, and the write side rounds it
+                            // back, so 2999 reads back as 2.999 and is written as 2999 again.
                             dr[dc23] = (float)grs.Group / 1000;				// gas group identifier
                             dr[dc24] = grs.ISL;                             // PID Internal Standard Library index value
                             dr[dc25] = (float)grs.LEL / 1000;				// %LEL value * 1000
@@ -697,8 +706,10 @@ namespace Tiger
 
                 }
             }
-            catch
+            catch (Exception e)
             {
+                log.Error("ISG file - exception reading " + fname, e);
+                if (fs != null) fs.Close();
                 _dt = null;
             }
             return _dt;
@@ -712,11 +723,12 @@ namespace Tiger
         public void LoadAdditionalISG(string filename)
         {
             int nColumnsIndex = 0;
+            FileStream fs = null;
             try
             {
                 if (File.Exists(filename))
                 {
-                    FileStream fs = File.OpenRead(filename);
+                    fs = File.OpenRead(filename);
                     System.IO.BinaryReader br = new System.IO.BinaryReader(fs);
 
                     GastableRowAdditionalStruct grad = new GastableRowAdditionalStruct();
@@ -753,14 +765,14 @@ namespace Tiger
             catch (Exception e)
             {
                 log.Error("LoadAdditionalISG file - exception decoding", e);
+                if (fs != null) fs.Close();
             }
         }
         
         public void SaveISG(string fname)
         {
-            System.IO.BinaryWriter fs = new System.IO.BinaryWriter(File.Open(fname, FileMode.Create));
-            fs.Write(this.GetAsInstrumentData());
-            fs.Close();
+            using (System.IO.BinaryWriter fs = new System.IO.BinaryWriter(File.Open(fname, FileMode.Create)))
+                fs.Write(this.GetAsInstrumentData());
         }
 
         /// <summary>
@@ -777,7 +789,7 @@ namespace Tiger
 
         /// <summary>
         /// The buffer must have the ISG file layout. It goes through a temp file so that LoadISG's
-        /// file parsing can be reused. The temp file is not deleted here.
+        /// file parsing can be reused. The temp file is deleted once it is loaded.
         /// </summary>
         public void SetFromInstrumentData(Byte[] data)
         {
@@ -790,6 +802,7 @@ namespace Tiger
             fs.Close();
 
             LoadISG(fname);
+            File.Delete(fname);
         }
         public Byte[] GetAsInstrumentData()
         {
@@ -1027,7 +1040,7 @@ namespace Tiger
                 else grs.NIOSH_MG[1] = 0;
 
                 if (_dtLocal.Rows[nRow]["GROU"] is float)
-                    grs.Group = (int)(((float)_dtLocal.Rows[nRow]["GROU"] * 1000.0f));			// gas group identifier
+                    grs.Group = (int)(((float)_dtLocal.Rows[nRow]["GROU"] * 1000.0f) + 0.5);			// gas group identifier
                 else grs.Group = 0;
 
                 if (_dtLocal.Rows[nRow]["ISL"] is int)

@@ -170,17 +170,20 @@ namespace Tiger
 										currentSession.GasUOM = fields[7];
 										if(fields.Length > 8)
 										{
-											double.TryParse(fields[8], out currentSession.upperAlarm);
+											double.TryParse(fields[8], System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out currentSession.upperAlarm);
 											if(fields.Length > 9)
 											{
-												double.TryParse(fields[9], out currentSession.lowerAlarm);
+												double.TryParse(fields[9], System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out currentSession.lowerAlarm);
 												if(fields.Length > 10)
 												{
 													if (fields.Length > 11)
 													{
-														double.TryParse(fields[11], out currentSession.eventThreshold);
-														currentSession.eventThreshold /= 1000;
-														currentSession.eventLogging = true;
+														double threshold;
+														if (double.TryParse(fields[11], System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out threshold))
+														{
+															currentSession.eventThreshold = threshold / 1000;
+															currentSession.eventLogging = true;
+														}
 													}
 													else
 														currentSession.eventLogging = false;
@@ -230,7 +233,9 @@ namespace Tiger
 						else if(char.IsDigit(line[0]) && currentSession != null)
 						{
 							string[] readingFields = line.Trim().Split(",".ToCharArray());
-							int adjust = int.Parse(readingFields[0]);
+							int adjust;
+							if (!int.TryParse(readingFields[0], out adjust))
+								continue;
 							DateTime dt = currentSession.startTime.AddSeconds(adjust);
 							string[] dRow = new string[2];
 							dRow[0] = dt.ToShortDateString() + " " + dt.ToLongTimeString();
