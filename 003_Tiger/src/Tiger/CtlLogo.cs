@@ -82,8 +82,7 @@ namespace Tiger
                 // Only an accepted image's file is kept for Send; a rejected one leaves the
                 // previous logo and its file in place.
                 _LogoFileName = fileName;
-                if (pictureBoxLogo.Image != null)
-                    pictureBoxLogo.Image.Dispose();
+                Clear();
                 pictureBoxLogo.Image = image;
             }            
         }
