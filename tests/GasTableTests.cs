@@ -65,17 +65,7 @@ namespace Tiger.Tests
             string csv = Path.Combine(fx.Root, "gases.csv");
             Global.MyInstrument.Gastable.SaveCSV(csv);
 
-            var messages = new log4net.Appender.MemoryAppender();
-            log4net.Config.BasicConfigurator.Configure(messages);
-            try
-            {
-                view.LoadFromFile(csv);
-            }
-            finally
-            {
-                log4net.LogManager.ResetConfiguration();
-            }
-            Assert.Contains(messages.GetEvents(), e => e.RenderedMessage.Contains(Language.Invalid_Gas_Table_For_this_Instrument));
+            Assert.Contains(Told(() => view.LoadFromFile(csv)), m => m.Contains(Language.Invalid_Gas_Table_For_this_Instrument));
             Assert.Same(shown, Table);
             Assert.Equal(5, Table.Rows.Count);
         }

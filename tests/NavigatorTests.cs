@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using log4net.Appender;
-using log4net.Config;
 using Xunit;
 
 namespace Tiger.Tests
@@ -75,18 +73,11 @@ namespace Tiger.Tests
             Application.DoEvents();
             Field<Button>(Field<CtlConnect>(form, "connectControl"), "buttonSkip").PerformClick();
             WaitFor(() => navigator.SelectedNode != null && navigator.SelectedNode.Name == "Summary,99-0002");
-            var messages = new log4net.Appender.MemoryAppender();
-            log4net.Config.BasicConfigurator.Configure(messages);
-            try
+            Assert.Contains(Told(() =>
             {
                 navigator.SelectedNode = navigator.Nodes["Connect"].Nodes["Instrument,99-0002"].Nodes["Calibration"];
                 Application.DoEvents();
-            }
-            finally
-            {
-                log4net.LogManager.ResetConfiguration();
-            }
-            Assert.Contains(messages.GetEvents(), e => e.RenderedMessage.Contains(Language.File_not_found_or_corrupt));
+            }), m => m.Contains(Language.File_not_found_or_corrupt));
             calibration = Field<CtlCalibration>(form, "calibrationControl");
             Assert.Equal("0", Field<Label>(calibration, "labelFactPoint2").Text);
             Field<TextBox>(calibration, "tbUserPoint2").Text = "5555";
@@ -107,11 +98,8 @@ namespace Tiger.Tests
             // A folder in the way of the rewrite's temporary file: the user is told, both sessions stay.
             string blocked = Path.Combine(Directory.GetDirectories(Saved("Snapshots")).Single(), "datalog.isd.tmp");
             Directory.CreateDirectory(blocked);
-            MemoryAppender told = new MemoryAppender();
-            BasicConfigurator.Configure(told);
-            deleteSession.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text.EndsWith(" 1")).PerformClick();
-            log4net.LogManager.GetRepository().ResetConfiguration();
-            Assert.Contains(told.GetEvents(), e => e.RenderedMessage.Contains(Language.Failed_Delete));
+            Assert.Contains(Told(() => deleteSession.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text.EndsWith(" 1")).PerformClick()),
+                m => m.Contains(Language.Failed_Delete));
             Assert.Equal(2, deleteSession.DropDownItems.Count);
             Directory.Delete(blocked);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -28,6 +29,22 @@ namespace Tiger.Tests
         protected static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Runs the action and returns the messages logged meanwhile, CubMessageBox's among them.</summary>
+        protected static string[] Told(Action action)
+        {
+            log4net.Appender.MemoryAppender messages = new log4net.Appender.MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(messages);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                log4net.LogManager.ResetConfiguration();
+            }
+            return messages.GetEvents().Select(e => e.RenderedMessage).ToArray();
         }
 
         protected virtual TreeView Start()
