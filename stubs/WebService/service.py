@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 """Stand-in for the maker's licence and update web service, which can't be had here.
 
-It answers the SOAP 1.1 calls of Tiger's proxy (003_Tiger/src/Tiger/com/drarerio/service/
+It answers the SOAP 1.1 calls of Tiger's proxy (src/Tiger/com/drarerio/service/
 Reference.cs: document/literal, namespace http://tempuri.org/) with the methodResponse node
 its callers parse, and serves the release files it names.
 
