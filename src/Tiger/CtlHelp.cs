@@ -213,16 +213,16 @@ namespace Tiger
 
         private void LoadWebSupportWebSite()
         {
-            string userManualPath;
+            string serviceCentreAddress;
 
             // Address comes from options.ini [Help] "Service Centre", with the shown default. No
             // handle is kept, so each click opens another window.
-            userManualPath = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "Service Centre", "http://www.vendor.example/ServiceSupport/AuthorisedServiceCentres/tabid/107/Default.aspx");
+            serviceCentreAddress = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "Service Centre", "http://www.vendor.example/ServiceSupport/AuthorisedServiceCentres/tabid/107/Default.aspx");
 
             if (webSupportProcess != null)
                 webSupportProcess.Dispose();
             webSupportProcess = new Process();
-            SetOpener(webSupportProcess.StartInfo, userManualPath);
+            SetOpener(webSupportProcess.StartInfo, serviceCentreAddress);
             try
             {
                 webSupportProcess.Start();
@@ -235,14 +235,14 @@ namespace Tiger
 
         private void LoadAdobeWebSite()
         {
-            string userManualPath;
+            string adobeAddress;
 
-            userManualPath = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "Adobe", "http://www.adobe.com/products/reader/");
+            adobeAddress = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "Adobe", "http://www.adobe.com/products/reader/");
 
             if (adobeProcess != null)
                 adobeProcess.Dispose();
             adobeProcess = new Process();
-            SetOpener(adobeProcess.StartInfo, userManualPath);
+            SetOpener(adobeProcess.StartInfo, adobeAddress);
             try
             {
                 adobeProcess.Start();
