@@ -167,13 +167,13 @@ namespace Tiger
 
 		private void StartDownload()
 		{
-			WebClient fileIt = new WebClient();
-			fileIt.DownloadFileCompleted +=new AsyncCompletedEventHandler(cl_DownloadFileCompleted);
-			fileIt.DownloadProgressChanged +=new DownloadProgressChangedEventHandler(cl_DownloadProgressChanged);
+			WebClient client = new WebClient();
+			client.DownloadFileCompleted +=new AsyncCompletedEventHandler(cl_DownloadFileCompleted);
+			client.DownloadProgressChanged +=new DownloadProgressChangedEventHandler(cl_DownloadProgressChanged);
 			
 			Uri uri = new Uri(url);
-			string with = Path.GetFileName(url);
-			fileIt.DownloadFileAsync(uri, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),with));
+			string fileName = Path.GetFileName(url);
+			client.DownloadFileAsync(uri, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),fileName));
 		}
 
 		public delegate void ShowProgressDelegate(int p);
