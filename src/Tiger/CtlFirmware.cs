@@ -157,9 +157,9 @@ namespace Tiger
             // Any answer but Yes to either warning aborts before anything is sent.
             if (dialogResult != DialogResult.Yes)
                 return;
-            DialogResult dialogResult2 = CubMessageBox.Show(Language.Disconnect_warning + Environment.NewLine + Environment.NewLine + Language.Do_you_want_to_proceed,
+            DialogResult disconnectResult = CubMessageBox.Show(Language.Disconnect_warning + Environment.NewLine + Environment.NewLine + Language.Do_you_want_to_proceed,
                 Language.Code_Upgrade, MessageBoxButtons.YesNo);
-            if (dialogResult2 != DialogResult.Yes)
+            if (disconnectResult != DialogResult.Yes)
                 return;
             tbWarning.Text = Language.WARNING + Environment.NewLine + Environment.NewLine + Language.DO_NOT_DISCONNECT_INSTRUMENT;
             tbWarning.Visible = true;
