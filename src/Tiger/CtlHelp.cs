@@ -413,8 +413,7 @@ namespace Tiger
         /// </summary>
         private void btnSupport_Click(object sender, EventArgs e)
         {
-            string mailto = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "SupportEmail", "technical.support@vendor.example");
-            ctlSupport1.SendTo = mailto;
+            ctlSupport1.SendTo = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "SupportEmail", "technical.support@vendor.example");
             ctlSupport1.SmtpServer = T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "SmtpServer", "localhost");
             ctlSupport1.SmtpPort = int.Parse(T1Lib.IniFile.IniReadString(optionsFilePath, "Help", "SmtpPort", "25"));
             ctlSupport1.ClearForm();
