@@ -352,8 +352,8 @@ namespace Tiger
 
 		internal static string SaveUpgrade(string url, string release, string notes)   // save downloaded file into firmware upgrade dir
 		{
-			string _filename = Path.GetFileName(url);
-			string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), _filename);
+			string fileName = Path.GetFileName(url);
+			string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), fileName);
 			if (File.Exists(file))
 			{
 				FileInfo info = new FileInfo(file);
@@ -366,7 +366,7 @@ namespace Tiger
 				{
 					Directory.CreateDirectory(dir);
 				}
-				string fileTo = Path.Combine(dir, _filename);
+				string fileTo = Path.Combine(dir, fileName);
 
 				File.Copy(file, fileTo, true);
 				File.Delete(file);
@@ -378,9 +378,9 @@ namespace Tiger
 
 				fileTo = Path.Combine(dir, "index.txt");
 				StreamWriter i = new StreamWriter(fileTo);
-				i.Write(_filename);
+				i.Write(fileName);
 				i.Close();
-				return _filename;
+				return fileName;
 			}
 			return "";
 		}
