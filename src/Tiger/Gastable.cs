@@ -722,7 +722,7 @@ namespace Tiger
         /// </summary>
         public void LoadAdditionalISG(string filename)
         {
-            int nColumnsIndex = 0;
+            int nRowIndex = 0;
             FileStream fs = null;
             try
             {
@@ -742,21 +742,21 @@ namespace Tiger
                         // A short final record ends the read without applying it.
                         if (bufferAdditional.Length != nMarshalledAddSize)
                             break;
-                        if (nColumnsIndex < _dt.Rows.Count)
+                        if (nRowIndex < _dt.Rows.Count)
                         {
                             grad = (GastableRowAdditionalStruct)Global.RawDeserialize(bufferAdditional, 0, typeof(GastableRowAdditionalStruct));
 
-                            _dt.Rows[nColumnsIndex][Language.GC_COL_VME_PPM] = (float)grad.VME_PPM / 1000;
-                            _dt.Rows[nColumnsIndex][Language.GC_COL_VME_MG] = (float)grad.VME_MG / 1000;
-                            _dt.Rows[nColumnsIndex][Language.GC_COL_VLE_PPM] = (float)grad.VLE_PPM / 1000;
-                            _dt.Rows[nColumnsIndex][Language.GC_COL_VLE_MG] = (float)grad.VLE_MG / 1000;
-                            _dt.Rows[nColumnsIndex][Language.GC_COL_AGW_PPM] = (float)grad.AGW_PPM / 1000;
-                            _dt.Rows[nColumnsIndex][Language.GC_COL_AGW_MG] = (float)grad.AGW_MG / 1000;
+                            _dt.Rows[nRowIndex][Language.GC_COL_VME_PPM] = (float)grad.VME_PPM / 1000;
+                            _dt.Rows[nRowIndex][Language.GC_COL_VME_MG] = (float)grad.VME_MG / 1000;
+                            _dt.Rows[nRowIndex][Language.GC_COL_VLE_PPM] = (float)grad.VLE_PPM / 1000;
+                            _dt.Rows[nRowIndex][Language.GC_COL_VLE_MG] = (float)grad.VLE_MG / 1000;
+                            _dt.Rows[nRowIndex][Language.GC_COL_AGW_PPM] = (float)grad.AGW_PPM / 1000;
+                            _dt.Rows[nRowIndex][Language.GC_COL_AGW_MG] = (float)grad.AGW_MG / 1000;
                             HasFrenchHS = true;
                             HasGermanHS = true;
                         }
-                        ++nColumnsIndex;
-                    } while (nColumnsIndex < _dt.Rows.Count);
+                        ++nRowIndex;
+                    } while (nRowIndex < _dt.Rows.Count);
 
                     br.Close();
                     fs.Close();
