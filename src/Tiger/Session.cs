@@ -72,10 +72,8 @@ namespace Tiger
 			data.Tables.Add();
 			data.Tables[0].Columns.Add(Language.DataLog_Date_Col);
 			data.Tables[0].Columns.Add(gases.Trim() + " (" + units.Trim() + ")");
-			DateTime dt = new DateTime();
-			double d = 0;
-			data.Tables[0].Columns.Add("DateTime",dt.GetType());
-			data.Tables[0].Columns.Add("Reading",d.GetType());
+			data.Tables[0].Columns.Add("DateTime",typeof(DateTime));
+			data.Tables[0].Columns.Add("Reading",typeof(double));
 		
 			minReading = double.MaxValue;
 			maxReading = double.MinValue;
