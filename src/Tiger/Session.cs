@@ -93,11 +93,11 @@ namespace Tiger
 			parameters[2] = dt;
 
 			// replace all blank spaces, this will fix bug about range of session more than 200%
-			string tmp = fields[1];
-			tmp = tmp.Replace(" ", "");	
+			string readingText = fields[1];
+			readingText = readingText.Replace(" ", "");	
 
 			double reading;
-			if(Double.TryParse(tmp, System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out reading))
+			if(Double.TryParse(readingText, System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out reading))
 			{
 				valid = true;
 				minReading = minReading < reading?minReading:reading;
@@ -111,7 +111,7 @@ namespace Tiger
 			else
 			{
 				reading = Double.NaN;
-				parameters[1] = tmp;
+				parameters[1] = readingText;
 				if(fields[1].Equals("> 200"))
 				{
 					maxReadingAsString = "> 200";
