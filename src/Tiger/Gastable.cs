@@ -277,7 +277,7 @@ namespace Tiger
                 String[] lines = input.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
                 if (lines.Length < 1)
                 {
-                    log.Error("LoadCSV has invalid line " + input.ToString());
+                    log.Error("LoadCSV has invalid line " + input);
                     throw new Exception();
                 }
                 _Headings = lines[0].Split(",".ToCharArray());
