@@ -72,10 +72,8 @@ namespace Tiger
 			data.Tables.Add();
 			data.Tables[0].Columns.Add(Language.DataLog_Date_Col);
 			data.Tables[0].Columns.Add(gases.Trim() + " (" + units.Trim() + ")");
-			DateTime dt = new DateTime();
-			double d = 0;
-			data.Tables[0].Columns.Add("DateTime",dt.GetType());
-			data.Tables[0].Columns.Add("Reading",d.GetType());
+			data.Tables[0].Columns.Add("DateTime",typeof(DateTime));
+			data.Tables[0].Columns.Add("Reading",typeof(double));
 		
 			minReading = double.MaxValue;
 			maxReading = double.MinValue;
@@ -95,11 +93,11 @@ namespace Tiger
 			parameters[2] = dt;
 
 			// replace all blank spaces, this will fix bug about range of session more than 200%
-			string tmp = fields[1];
-			tmp = tmp.Replace(" ", "");	
+			string readingText = fields[1];
+			readingText = readingText.Replace(" ", "");	
 
 			double reading;
-			if(Double.TryParse(tmp, System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out reading))
+			if(Double.TryParse(readingText, System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out reading))
 			{
 				valid = true;
 				minReading = minReading < reading?minReading:reading;
@@ -113,7 +111,7 @@ namespace Tiger
 			else
 			{
 				reading = Double.NaN;
-				parameters[1] = tmp;
+				parameters[1] = readingText;
 				if(fields[1].Equals("> 200"))
 				{
 					maxReadingAsString = "> 200";
