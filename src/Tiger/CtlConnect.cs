@@ -110,16 +110,16 @@ namespace Tiger
         /// Adds one row: the instrument name in column 0 and a delete button in column 1. The grid
         /// grows one row at a time when needed.
         /// </summary>
-        public void AddInstrument(string p)
+        public void AddInstrument(string instrument)
         {
             if (_instrument_count + 1 > grid1.RowsCount)
             {
                 grid1.Redim(_instrument_count + 1, 2);
             }
 
-            grid1[_instrument_count, 0] = new SourceGrid.Cells.Cell(p);
+            grid1[_instrument_count, 0] = new SourceGrid.Cells.Cell(instrument);
             SourceGrid.Cells.Button cell = new SourceGrid.Cells.Button(Language.Delete);
-            InstrumentDeleteButton ctrller = new InstrumentDeleteButton(grid1, p);
+            InstrumentDeleteButton ctrller = new InstrumentDeleteButton(grid1, instrument);
             ctrller.deleteEvent += new DeleteEventHandler(ctrller_deleteEvent);
             cell.AddController(ctrller);
             grid1[_instrument_count, 1] = cell;
@@ -131,9 +131,9 @@ namespace Tiger
 
             // Covers only rows added earlier; the new row at index _instrument_count is not
             // included.
-            for (int ncol = 0; ncol < _instrument_count; ncol++)
+            for (int nrow = 0; nrow < _instrument_count; nrow++)
             {
-                grid1.Rows[ncol].AutoSizeMode = SourceGrid.AutoSizeMode.Default;
+                grid1.Rows[nrow].AutoSizeMode = SourceGrid.AutoSizeMode.Default;
             }
             grid1.MinimumHeight = 30;
             grid1.MinimumWidth = 50;
