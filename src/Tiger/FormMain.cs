@@ -350,88 +350,88 @@ namespace Tiger
 
                     // Only the Summary node name carries the serial. The other children are looked
                     // up by their fixed names.
-                    TreeNode summaryNode = instrumentNode.Nodes["Summary," + Global.MyInstrument.SerialNo];
-                    if (summaryNode != null)
+                    TreeNode childNode = instrumentNode.Nodes["Summary," + Global.MyInstrument.SerialNo];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["Features"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Features"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["Config"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Config"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["Logo"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Logo"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["GasTable"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["GasTable"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["Firmware"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Firmware"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["Calibration"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Calibration"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["HandS"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["HandS"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
-                    }
-
-                    summaryNode = instrumentNode.Nodes["Datalog"];
-                    if (summaryNode != null)
-                    {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
-                            reselectentireconnecttree = true;
-
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
 
-
-                    summaryNode = instrumentNode.Nodes["Service"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Datalog"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
+                    }
+
+
+                    childNode = instrumentNode.Nodes["Service"];
+                    if (childNode != null)
+                    {
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
+                            reselectentireconnecttree = true;
+
+                        instrumentNode.Nodes.Remove(childNode);
                     }
 
                     if (reselectentireconnecttree == true)
