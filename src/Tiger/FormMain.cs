@@ -594,9 +594,7 @@ namespace Tiger
         /// </summary>
         void connectControl_connectEvent(object sender, ConnectEventArgs e)
         {
-            string action = e.action;
-
-            switch (action)
+            switch (e.action)
             {
                 case "Read":
                     {
@@ -878,8 +876,7 @@ namespace Tiger
 
             TreeNode ninstruments = treeViewNavigator.Nodes.Add("Connect", Language.Instrument_s);
 
-            DirectoryInfo dirInstrumentsRoot = new DirectoryInfo(Configuration.Folders._InstrumentsRoot);
-            DirectoryInfo[] dirInstruments = dirInstrumentsRoot.GetDirectories();
+            DirectoryInfo[] dirInstruments = new DirectoryInfo(Configuration.Folders._InstrumentsRoot).GetDirectories();
             connectControl.ClearInstruments(dirInstruments.Length);
             foreach (DirectoryInfo dirInstrument in dirInstruments)
             {
@@ -900,8 +897,7 @@ namespace Tiger
         /// </summary>
         private void UpdateInstrumentList()
         {
-            DirectoryInfo dirInstrumentsRoot = new DirectoryInfo(Configuration.Folders._InstrumentsRoot);
-            DirectoryInfo[] dirInstruments = dirInstrumentsRoot.GetDirectories();
+            DirectoryInfo[] dirInstruments = new DirectoryInfo(Configuration.Folders._InstrumentsRoot).GetDirectories();
             connectControl.ClearInstruments(dirInstruments.Length);
             foreach (DirectoryInfo dirInstrument in dirInstruments)
             {
@@ -1758,8 +1754,7 @@ namespace Tiger
                 try
                 {
                     Global._TEvent.Raise(new TEventArgs("Health and Safety" + Encoding.GetEncoding("utf-8").GetString(Global.MyInstrument.HandSData)));
-                    TreeNode HandS = tnInstrument.Nodes["HandS"];
-                    handsControl.SetData(Global.MyInstrument.online,Global.MyInstrument.HandSData,HandS,"HandSSession");
+                    handsControl.SetData(Global.MyInstrument.online,Global.MyInstrument.HandSData,tnInstrument.Nodes["HandS"],"HandSSession");
                     handsControl.SetInstrumentSerial(Global.MyInstrument.SerialNo);
                     Global.MyInstrument.SaveHandS(Configuration.Folders.HandSFile(serialNo));
                     connectControl.UpdateProgress(Language.Health_and_Safety, Language.OK);
@@ -1996,8 +1991,7 @@ namespace Tiger
                 try
                 {
                     Global._TEvent.Raise(new TEventArgs("Datalog" + Encoding.GetEncoding("utf-8").GetString(Global.MyInstrument.DatalogData)));
-                    TreeNode Datalog = tnInstrument.Nodes["Datalog"];
-                    _SessionsView.Init(Global.MyInstrument, Global.MyInstrument.DatalogData, Global.MyInstrument.online, Datalog, "DatalogSession");
+                    _SessionsView.Init(Global.MyInstrument, Global.MyInstrument.DatalogData, Global.MyInstrument.online, tnInstrument.Nodes["Datalog"], "DatalogSession");
                     datalogControl.SetDatalog(Global.MyInstrument.online, Global.MyInstrument.DatalogData, _SessionsView.Sessions);
                     datalogControl.SetInstrumentSerial(Global.MyInstrument.SerialNo);
                     Global.MyInstrument.SaveDatalog(Configuration.Folders.DatalogFile(serialNo));
@@ -2048,9 +2042,7 @@ namespace Tiger
             if (tn != null)
             {
 
-                string id = "Summary," + serialNo;
-
-                TreeNode[] tns = tn.Nodes.Find(id, false);
+                TreeNode[] tns = tn.Nodes.Find("Summary," + serialNo, false);
 
                 if ((tns != null) && (tns.Length > 0))
                 {
@@ -2074,9 +2066,7 @@ namespace Tiger
             if (tn != null)
             {
 
-                string id = "Config";
-
-                TreeNode[] tns = tn.Nodes.Find(id, false);
+                TreeNode[] tns = tn.Nodes.Find("Config", false);
 
                 if ((tns != null) && (tns.Length > 0))
                 {
