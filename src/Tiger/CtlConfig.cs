@@ -485,8 +485,7 @@ namespace Tiger
             udCalibrationSPAN1.DecimalPlaces = 1;        
             
    
-            Config.BacklightSetting backlight = config.Backlight;
-            switch(backlight)
+            switch(config.Backlight)
             {
                 case Config.BacklightSetting.Off:
                     rbBacklightOff.Checked = true;
@@ -523,8 +522,7 @@ namespace Tiger
             trackBarSoundVolume.Value = (int)Math.Round(config.SoundVolume * 100 / 255.0); // currently 28 & 232 ;
             cbSleepOnComms.Checked = ( config.SleepOnComms == Config.LockSetting.Enable);
           
-            Config.TimeFormatSetting timeformat = config.TimeFormat;
-            switch(timeformat)
+            switch(config.TimeFormat)
             {
                 case Config.TimeFormatSetting.h24:
                     rbTimeFormat24h.Checked = true;
@@ -559,8 +557,7 @@ namespace Tiger
 
             PopulateSoftMenus();
 
-            Config.ZeroOnPowerSetting zeroonpower = config.ZeroOnPower;
-            switch(zeroonpower)
+            switch(config.ZeroOnPower)
             {
                 case Config.ZeroOnPowerSetting.Disable:
                     cbZeroOnPower.Checked = false;
@@ -573,8 +570,7 @@ namespace Tiger
                     break;
             }
 
-            Config.ZeroSetting zero = config.Zero;
-            switch(zero)
+            switch(config.Zero)
             {
                 case Config.ZeroSetting.Off:
                     rbZeroOff.Checked = true;
@@ -591,8 +587,7 @@ namespace Tiger
 
             SetLampConfig();
 
-            Config.LogfullSetting logfull = config.Logfull;
-            switch(logfull)
+            switch(config.Logfull)
             {
                 case Config.LogfullSetting.Alarm:
                     rbLogFullAlarm.Checked = true;
@@ -604,8 +599,7 @@ namespace Tiger
                     break;
             }
 
-            Config.VibrateSetting vibrate = config.Vibrate;
-            switch(vibrate)
+            switch(config.Vibrate)
             {
                 case Config.VibrateSetting.Off:
                     rbVibrateOff.Checked = true;
@@ -629,8 +623,7 @@ namespace Tiger
             cbCalibrationSPAN2Enabled.Checked = false;
             cbCalibrationSPAN2Enabled.Visible = false;
 
-            Config.ZeroOnCarbonCanisterSetting zerooncarboncanister = config.ZeroOnCarbonCanister;
-            switch(zerooncarboncanister)
+            switch(config.ZeroOnCarbonCanister)
             {
                 case Config.ZeroOnCarbonCanisterSetting.Disable:
                     cbZeroOnCanister.Checked = false;
