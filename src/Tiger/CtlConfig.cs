@@ -1246,8 +1246,7 @@ namespace Tiger
         {
             OpenFileDialog dlg = new OpenFileDialog();
 
-            string result2 = Path.Combine(Folders._InstrumentsRoot, _Instrument.SerialNo);
-            dlg.InitialDirectory = result2;
+            dlg.InitialDirectory = Path.Combine(Folders._InstrumentsRoot, _Instrument.SerialNo);
             dlg.Filter = Language.Gas_Table_Files + " (*.isg)|*.isg| " + Language.All_Files + " (*.*)|*.*";
             dlg.Title = Language.Open_File;
             dlg.CheckFileExists = true;
@@ -1264,9 +1263,7 @@ namespace Tiger
         /// </summary>
         public void LoadGastable()
         {
-           string fname = Configuration.Folders.GasTableFile(_Instrument.SerialNo);
-            
-           LoadGastable(fname);
+           LoadGastable(Configuration.Folders.GasTableFile(_Instrument.SerialNo));
         }
 
         public void LoadGastable(string fname)
@@ -1355,12 +1352,8 @@ namespace Tiger
             bool isMeasureable = GetResponseFactor() > 0; // in range? Yes if RF not zero.
 
 
-            decimal max;
-            decimal min;
-            max = 1100;
-            min = 90;
-            udCalibrationSPAN1.Maximum = max;
-            udCalibrationSPAN1.Minimum = min;
+            udCalibrationSPAN1.Maximum = 1100;
+            udCalibrationSPAN1.Minimum = 90;
 
             UpdateCalibrationControls(isMeasureable); // this is the enable flag for the controls           
         }
