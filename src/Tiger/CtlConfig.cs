@@ -1041,10 +1041,7 @@ namespace Tiger
 
                     // The item's own index counts in the source list, not here: it goes in at the
                     // place of the item it was dropped on.
-                    int idx = index;
-
-                    ListViewItem item2 = (ListViewItem)item.Clone();
-                    ((ListView)sender).Items.Insert(idx, item2);
+                    ((ListView)sender).Items.Insert(index, (ListViewItem)item.Clone());
                     lvDDSource.Items.Remove(item);
                 }
 
@@ -1118,8 +1115,7 @@ namespace Tiger
                     }
 
 
-                    ListViewItem item2 = (ListViewItem)item.Clone();
-                    ((ListView)sender).Items.Insert(idx, item2);
+                    ((ListView)sender).Items.Insert(idx, (ListViewItem)item.Clone());
                     ((ListView)sender).Items.Remove(item);
 
                 }
