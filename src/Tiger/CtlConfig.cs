@@ -424,7 +424,7 @@ namespace Tiger
             config.LogMode = Config.LogModeSetting.Normal;
 
 
-            config.EventThreshold = (UInt32)100000; // 1ppm event log disabled
+            config.EventThreshold = 100000; // 1ppm event log disabled
 
             config.AlarmLatchEnable = cbAlarmLatch.Checked;
 
@@ -511,7 +511,7 @@ namespace Tiger
 
             // NumericUpDown throws for a value outside 1-30, so the stored timer must lie in that
             // range.
-            udBacklightTimer.Value = (decimal)config.BacklightTimer;
+            udBacklightTimer.Value = config.BacklightTimer;
 
             cbSoundOnKey.Checked = (config.SoundOnKey == Config.SoundOnKeySetting.On);
             cbSoundOnAlarm.Checked = (config.SoundOnAlarm == Config.SoundOnAlarmSetting.On);
@@ -619,7 +619,7 @@ namespace Tiger
 
             // SPAN2 now hidden
             udCalibrationSpan2.DecimalPlaces = 0;
-            udCalibrationSpan2.Value = (decimal)config.CalibrationSPAN2;
+            udCalibrationSpan2.Value = config.CalibrationSPAN2;
             cbCalibrationSPAN2Enabled.Checked = false;
             cbCalibrationSPAN2Enabled.Visible = false;
 
@@ -1666,12 +1666,12 @@ namespace Tiger
         /// </summary>
         private void udUpperAlarm_ValueChanged(object sender, EventArgs e)
         {
-            udLowerAlarm.Maximum = (decimal)(udUpperAlarm.Value - (decimal)0.1);
+            udLowerAlarm.Maximum = udUpperAlarm.Value - (decimal)0.1;
         }
 
         private void udLowerAlarm_ValueChanged(object sender, EventArgs e)
         {
-            udUpperAlarm.Minimum = (decimal)(udLowerAlarm.Value + (decimal)0.1);
+            udUpperAlarm.Minimum = udLowerAlarm.Value + (decimal)0.1;
         }
     }
 
