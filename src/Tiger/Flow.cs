@@ -75,7 +75,7 @@ namespace Tiger {
 				case 1:
 					s += "FileVersion: " + blob.FileVersion.ToString() + Environment.NewLine;
 					try {
-						DateTime thedate = new DateTime((int)blob.DateYear + 2000, (int)blob.DateMonth, (int)blob.DateDay, (int)blob.TimeHour, (int)blob.TimeMinute, (int)blob.TimeSecond);
+						DateTime thedate = new DateTime(blob.DateYear + 2000, blob.DateMonth, blob.DateDay, blob.TimeHour, blob.TimeMinute, blob.TimeSecond);
 						s += thedate.ToLongDateString() + " " + thedate.ToLongTimeString() + Environment.NewLine;
 					}
 					catch (ArgumentOutOfRangeException) {
@@ -94,7 +94,7 @@ namespace Tiger {
 				case 2:
 					s += "FileVersion: " + blob2.FileVersion.ToString() + Environment.NewLine;
 					try {
-						DateTime thedate = new DateTime(blob2.DateYear + 2000, (int)blob2.DateMonth, (int)blob2.DateDay, (int)blob2.TimeHour, (int)blob2.TimeMinute, (int)blob2.TimeSecond);
+						DateTime thedate = new DateTime(blob2.DateYear + 2000, blob2.DateMonth, blob2.DateDay, blob2.TimeHour, blob2.TimeMinute, blob2.TimeSecond);
 						s += thedate.ToLongDateString() + " " + thedate.ToLongTimeString() + Environment.NewLine;
 					}
 					catch (ArgumentOutOfRangeException) {
