@@ -26,8 +26,7 @@ namespace Tiger
             try
             {
                 // upgrade in VS framework 4.0 -> bitmap dimensions must be GREATER in ONE dimensin that destination control. VS 2010 (3.0) did no care.
-                Bitmap bitmap = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Tiger.Software plash screen - Tiger LT.bmp"));
-                pictureBoxBackground.Image = bitmap;
+                pictureBoxBackground.Image = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Tiger.Software plash screen - Tiger LT.bmp"));
             }
             catch (Exception e)
             {
