@@ -424,7 +424,7 @@ namespace Tiger
             config.LogMode = Config.LogModeSetting.Normal;
 
 
-            config.EventThreshold = (UInt32)100000; // 1ppm event log disabled
+            config.EventThreshold = 100000; // 1ppm event log disabled
 
             config.AlarmLatchEnable = cbAlarmLatch.Checked;
 
@@ -485,8 +485,7 @@ namespace Tiger
             udCalibrationSPAN1.DecimalPlaces = 1;        
             
    
-            Config.BacklightSetting backlight = config.Backlight;
-            switch(backlight)
+            switch(config.Backlight)
             {
                 case Config.BacklightSetting.Off:
                     rbBacklightOff.Checked = true;
@@ -512,7 +511,7 @@ namespace Tiger
 
             // NumericUpDown throws for a value outside 1-30, so the stored timer must lie in that
             // range.
-            udBacklightTimer.Value = (decimal)config.BacklightTimer;
+            udBacklightTimer.Value = config.BacklightTimer;
 
             cbSoundOnKey.Checked = (config.SoundOnKey == Config.SoundOnKeySetting.On);
             cbSoundOnAlarm.Checked = (config.SoundOnAlarm == Config.SoundOnAlarmSetting.On);
@@ -523,8 +522,7 @@ namespace Tiger
             trackBarSoundVolume.Value = (int)Math.Round(config.SoundVolume * 100 / 255.0); // currently 28 & 232 ;
             cbSleepOnComms.Checked = ( config.SleepOnComms == Config.LockSetting.Enable);
           
-            Config.TimeFormatSetting timeformat = config.TimeFormat;
-            switch(timeformat)
+            switch(config.TimeFormat)
             {
                 case Config.TimeFormatSetting.h24:
                     rbTimeFormat24h.Checked = true;
@@ -559,8 +557,7 @@ namespace Tiger
 
             PopulateSoftMenus();
 
-            Config.ZeroOnPowerSetting zeroonpower = config.ZeroOnPower;
-            switch(zeroonpower)
+            switch(config.ZeroOnPower)
             {
                 case Config.ZeroOnPowerSetting.Disable:
                     cbZeroOnPower.Checked = false;
@@ -573,8 +570,7 @@ namespace Tiger
                     break;
             }
 
-            Config.ZeroSetting zero = config.Zero;
-            switch(zero)
+            switch(config.Zero)
             {
                 case Config.ZeroSetting.Off:
                     rbZeroOff.Checked = true;
@@ -591,8 +587,7 @@ namespace Tiger
 
             SetLampConfig();
 
-            Config.LogfullSetting logfull = config.Logfull;
-            switch(logfull)
+            switch(config.Logfull)
             {
                 case Config.LogfullSetting.Alarm:
                     rbLogFullAlarm.Checked = true;
@@ -604,8 +599,7 @@ namespace Tiger
                     break;
             }
 
-            Config.VibrateSetting vibrate = config.Vibrate;
-            switch(vibrate)
+            switch(config.Vibrate)
             {
                 case Config.VibrateSetting.Off:
                     rbVibrateOff.Checked = true;
@@ -625,12 +619,11 @@ namespace Tiger
 
             // SPAN2 now hidden
             udCalibrationSpan2.DecimalPlaces = 0;
-            udCalibrationSpan2.Value = (decimal)config.CalibrationSPAN2;
+            udCalibrationSpan2.Value = config.CalibrationSPAN2;
             cbCalibrationSPAN2Enabled.Checked = false;
             cbCalibrationSPAN2Enabled.Visible = false;
 
-            Config.ZeroOnCarbonCanisterSetting zerooncarboncanister = config.ZeroOnCarbonCanister;
-            switch(zerooncarboncanister)
+            switch(config.ZeroOnCarbonCanister)
             {
                 case Config.ZeroOnCarbonCanisterSetting.Disable:
                     cbZeroOnCanister.Checked = false;
@@ -1048,10 +1041,7 @@ namespace Tiger
 
                     // The item's own index counts in the source list, not here: it goes in at the
                     // place of the item it was dropped on.
-                    int idx = index;
-
-                    ListViewItem item2 = (ListViewItem)item.Clone();
-                    ((ListView)sender).Items.Insert(idx, item2);
+                    ((ListView)sender).Items.Insert(index, (ListViewItem)item.Clone());
                     lvDDSource.Items.Remove(item);
                 }
 
@@ -1125,8 +1115,7 @@ namespace Tiger
                     }
 
 
-                    ListViewItem item2 = (ListViewItem)item.Clone();
-                    ((ListView)sender).Items.Insert(idx, item2);
+                    ((ListView)sender).Items.Insert(idx, (ListViewItem)item.Clone());
                     ((ListView)sender).Items.Remove(item);
 
                 }
@@ -1253,8 +1242,7 @@ namespace Tiger
         {
             OpenFileDialog dlg = new OpenFileDialog();
 
-            string result2 = Path.Combine(Folders._InstrumentsRoot, _Instrument.SerialNo);
-            dlg.InitialDirectory = result2;
+            dlg.InitialDirectory = Path.Combine(Folders._InstrumentsRoot, _Instrument.SerialNo);
             dlg.Filter = Language.Gas_Table_Files + " (*.isg)|*.isg| " + Language.All_Files + " (*.*)|*.*";
             dlg.Title = Language.Open_File;
             dlg.CheckFileExists = true;
@@ -1271,9 +1259,7 @@ namespace Tiger
         /// </summary>
         public void LoadGastable()
         {
-           string fname = Configuration.Folders.GasTableFile(_Instrument.SerialNo);
-            
-           LoadGastable(fname);
+           LoadGastable(Configuration.Folders.GasTableFile(_Instrument.SerialNo));
         }
 
         public void LoadGastable(string fname)
@@ -1362,12 +1348,8 @@ namespace Tiger
             bool isMeasureable = GetResponseFactor() > 0; // in range? Yes if RF not zero.
 
 
-            decimal max;
-            decimal min;
-            max = 1100;
-            min = 90;
-            udCalibrationSPAN1.Maximum = max;
-            udCalibrationSPAN1.Minimum = min;
+            udCalibrationSPAN1.Maximum = 1100;
+            udCalibrationSPAN1.Minimum = 90;
 
             UpdateCalibrationControls(isMeasureable); // this is the enable flag for the controls           
         }
@@ -1684,12 +1666,12 @@ namespace Tiger
         /// </summary>
         private void udUpperAlarm_ValueChanged(object sender, EventArgs e)
         {
-            udLowerAlarm.Maximum = (decimal)(udUpperAlarm.Value - (decimal)0.1);
+            udLowerAlarm.Maximum = udUpperAlarm.Value - (decimal)0.1;
         }
 
         private void udLowerAlarm_ValueChanged(object sender, EventArgs e)
         {
-            udUpperAlarm.Minimum = (decimal)(udLowerAlarm.Value + (decimal)0.1);
+            udUpperAlarm.Minimum = udLowerAlarm.Value + (decimal)0.1;
         }
     }
 

@@ -350,88 +350,88 @@ namespace Tiger
 
                     // Only the Summary node name carries the serial. The other children are looked
                     // up by their fixed names.
-                    TreeNode summaryNode = instrumentNode.Nodes["Summary," + Global.MyInstrument.SerialNo];
-                    if (summaryNode != null)
+                    TreeNode childNode = instrumentNode.Nodes["Summary," + Global.MyInstrument.SerialNo];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["Features"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Features"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["Config"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Config"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["Logo"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Logo"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["GasTable"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["GasTable"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["Firmware"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Firmware"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["Calibration"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Calibration"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
-                    summaryNode = instrumentNode.Nodes["HandS"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["HandS"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
-                    }
-
-                    summaryNode = instrumentNode.Nodes["Datalog"];
-                    if (summaryNode != null)
-                    {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
-                            reselectentireconnecttree = true;
-
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
                     }
 
-
-                    summaryNode = instrumentNode.Nodes["Service"];
-                    if (summaryNode != null)
+                    childNode = instrumentNode.Nodes["Datalog"];
+                    if (childNode != null)
                     {
-                        if (ReferenceEquals(treeViewNavigator.SelectedNode, summaryNode))
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
                             reselectentireconnecttree = true;
 
-                        instrumentNode.Nodes.Remove(summaryNode);
+                        instrumentNode.Nodes.Remove(childNode);
+                    }
+
+
+                    childNode = instrumentNode.Nodes["Service"];
+                    if (childNode != null)
+                    {
+                        if (ReferenceEquals(treeViewNavigator.SelectedNode, childNode))
+                            reselectentireconnecttree = true;
+
+                        instrumentNode.Nodes.Remove(childNode);
                     }
 
                     if (reselectentireconnecttree == true)
@@ -594,9 +594,7 @@ namespace Tiger
         /// </summary>
         void connectControl_connectEvent(object sender, ConnectEventArgs e)
         {
-            string action = e.action;
-
-            switch (action)
+            switch (e.action)
             {
                 case "Read":
                     {
@@ -878,8 +876,7 @@ namespace Tiger
 
             TreeNode ninstruments = treeViewNavigator.Nodes.Add("Connect", Language.Instrument_s);
 
-            DirectoryInfo dirInstrumentsRoot = new DirectoryInfo(Configuration.Folders._InstrumentsRoot);
-            DirectoryInfo[] dirInstruments = dirInstrumentsRoot.GetDirectories();
+            DirectoryInfo[] dirInstruments = new DirectoryInfo(Configuration.Folders._InstrumentsRoot).GetDirectories();
             connectControl.ClearInstruments(dirInstruments.Length);
             foreach (DirectoryInfo dirInstrument in dirInstruments)
             {
@@ -900,8 +897,7 @@ namespace Tiger
         /// </summary>
         private void UpdateInstrumentList()
         {
-            DirectoryInfo dirInstrumentsRoot = new DirectoryInfo(Configuration.Folders._InstrumentsRoot);
-            DirectoryInfo[] dirInstruments = dirInstrumentsRoot.GetDirectories();
+            DirectoryInfo[] dirInstruments = new DirectoryInfo(Configuration.Folders._InstrumentsRoot).GetDirectories();
             connectControl.ClearInstruments(dirInstruments.Length);
             foreach (DirectoryInfo dirInstrument in dirInstruments)
             {
@@ -1758,8 +1754,7 @@ namespace Tiger
                 try
                 {
                     Global._TEvent.Raise(new TEventArgs("Health and Safety" + Encoding.GetEncoding("utf-8").GetString(Global.MyInstrument.HandSData)));
-                    TreeNode HandS = tnInstrument.Nodes["HandS"];
-                    handsControl.SetData(Global.MyInstrument.online,Global.MyInstrument.HandSData,HandS,"HandSSession");
+                    handsControl.SetData(Global.MyInstrument.online,Global.MyInstrument.HandSData,tnInstrument.Nodes["HandS"],"HandSSession");
                     handsControl.SetInstrumentSerial(Global.MyInstrument.SerialNo);
                     Global.MyInstrument.SaveHandS(Configuration.Folders.HandSFile(serialNo));
                     connectControl.UpdateProgress(Language.Health_and_Safety, Language.OK);
@@ -1996,8 +1991,7 @@ namespace Tiger
                 try
                 {
                     Global._TEvent.Raise(new TEventArgs("Datalog" + Encoding.GetEncoding("utf-8").GetString(Global.MyInstrument.DatalogData)));
-                    TreeNode Datalog = tnInstrument.Nodes["Datalog"];
-                    _SessionsView.Init(Global.MyInstrument, Global.MyInstrument.DatalogData, Global.MyInstrument.online, Datalog, "DatalogSession");
+                    _SessionsView.Init(Global.MyInstrument, Global.MyInstrument.DatalogData, Global.MyInstrument.online, tnInstrument.Nodes["Datalog"], "DatalogSession");
                     datalogControl.SetDatalog(Global.MyInstrument.online, Global.MyInstrument.DatalogData, _SessionsView.Sessions);
                     datalogControl.SetInstrumentSerial(Global.MyInstrument.SerialNo);
                     Global.MyInstrument.SaveDatalog(Configuration.Folders.DatalogFile(serialNo));
@@ -2048,9 +2042,7 @@ namespace Tiger
             if (tn != null)
             {
 
-                string id = "Summary," + serialNo;
-
-                TreeNode[] tns = tn.Nodes.Find(id, false);
+                TreeNode[] tns = tn.Nodes.Find("Summary," + serialNo, false);
 
                 if ((tns != null) && (tns.Length > 0))
                 {
@@ -2074,9 +2066,7 @@ namespace Tiger
             if (tn != null)
             {
 
-                string id = "Config";
-
-                TreeNode[] tns = tn.Nodes.Find(id, false);
+                TreeNode[] tns = tn.Nodes.Find("Config", false);
 
                 if ((tns != null) && (tns.Length > 0))
                 {
