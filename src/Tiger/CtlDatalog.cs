@@ -570,9 +570,9 @@ namespace Tiger
             DeleteFromInstrument();
         }
 
-        internal void SetInstrumentSerial(string p)
+        internal void SetInstrumentSerial(string serial)
         {
-            _instrumentSerialNumber = p;
+            _instrumentSerialNumber = serial;
         }
 
         private void zoomToFitToolStripMenuItem_Click(object sender, EventArgs e)

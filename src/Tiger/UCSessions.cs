@@ -163,9 +163,9 @@ namespace Tiger
     /// Call this after Init, because the per-session delete items are built from the sessions
     /// loaded there.
     /// </summary>
-    internal void SetSnapshot(bool p, string id)
+    internal void SetSnapshot(bool snapshot, string id)
     {
-      _snapshot = p;
+      _snapshot = snapshot;
       if (_snapshot)
       {
         this.deleteSessionToolStripMenuItem.DropDownItems.Clear();
