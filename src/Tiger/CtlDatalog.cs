@@ -334,9 +334,9 @@ namespace Tiger
             // handles are released before the bitmap is saved.
             IntPtr dc1 = g.GetHdc();
             IntPtr dc2 = gMyImage.GetHdc();
-            // 13369376 is SRCCOPY (0x00CC0020). The source starts ctlHeader.Height pixels down,
-            // matching the shorter bitmap, so the header strip is left out of the capture.
-            BitBlt(dc2, 0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height - ctlHeader.Height, dc1, 0, ctlHeader.Height, 13369376);
+            // The source starts ctlHeader.Height pixels down, matching the shorter bitmap, so the
+            // header strip is left out of the capture.
+            BitBlt(dc2, 0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height - ctlHeader.Height, dc1, 0, ctlHeader.Height, (int)CopyPixelOperation.SourceCopy);
             g.ReleaseHdc(dc1);
             gMyImage.ReleaseHdc(dc2);
             gMyImage.Dispose();
