@@ -128,7 +128,7 @@ namespace Tiger
             IntPtr handle = this.dgvGasTable.Handle;
             // Mono raises no DefaultValuesNeeded, so a row added through the grid's new row takes
             // ISL 1 from the table.
-            table.Columns["ISL"].DefaultValue = (Int32)1;
+            table.Columns["ISL"].DefaultValue = 1;
             this.dgvGasTable.DataSource = table;
 
             // Each load starts read-only with the insert/delete menu unchecked, so the two stay in
@@ -631,7 +631,7 @@ namespace Tiger
         private void dgvGasTable_DefaultValuesNeeded(object sender, DataGridViewRowEventArgs e)
         {
             // New rows get ISL 1, so they fall outside the ISL 0 edit and delete restrictions.
-            e.Row.Cells["ISL"].Value = (Int32)1;
+            e.Row.Cells["ISL"].Value = 1;
         }
 
         private void dgvGasTable_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
@@ -689,7 +689,7 @@ namespace Tiger
                 // The new row shown while inserting is not a gas.
                 if (dgvGasTable.Rows[i].IsNewRow)
                     continue;
-                this.dgvGasTable[Language.GT_COL_Select, i].Value = (Boolean)true;
+                this.dgvGasTable[Language.GT_COL_Select, i].Value = true;
             }
         }
 
@@ -703,7 +703,7 @@ namespace Tiger
                 // case) and rows whose gas name is not a string.
                 if (dgvGasTable[Language.GT_COL_Gas_name, i].Value.GetType() == "Isobutylene".GetType() &&
                     !(String.Compare("Isobutylene", ((String)dgvGasTable[Language.GT_COL_Gas_name, i].Value), true) == 0))
-                    this.dgvGasTable[Language.GT_COL_Select, i].Value = (Boolean)false;
+                    this.dgvGasTable[Language.GT_COL_Select, i].Value = false;
             }
         }
     }
