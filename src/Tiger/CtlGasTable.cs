@@ -520,12 +520,12 @@ namespace Tiger
             Int32 row = e.RowIndex;
             Int32 col = e.ColumnIndex;
 
-            Int32 iv = 0;
+            Int32 isl = 0;
             try
             {
-                // A missing or non-Int32 value leaves iv at 0, so such rows are treated like ISL 0
+                // A missing or non-Int32 value leaves isl at 0, so such rows are treated like ISL 0
                 // rows.
-                iv = (Int32)dgvGasTable.Rows[row].Cells["ISL"].Value;
+                isl = (Int32)dgvGasTable.Rows[row].Cells["ISL"].Value;
             }
             catch
             {
@@ -533,7 +533,7 @@ namespace Tiger
 
             // On rows with ISL 0, only the Select, exposure limit and alarm columns may be edited.
             // An edit in any other column is cancelled.
-            if (iv == 0 && !dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_Select))
+            if (isl == 0 && !dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_Select))
             {
                 if (IsHSColumn(col))
                 {
@@ -552,17 +552,17 @@ namespace Tiger
             Int32 row = e.RowIndex;
             Int32 col = e.ColumnIndex;
 
-            Int32 iv = 0;
+            Int32 isl = 0;
             try
             {
-                iv = (Int32)dgvGasTable.Rows[row].Cells["ISL"].Value;
+                isl = (Int32)dgvGasTable.Rows[row].Cells["ISL"].Value;
             }
             catch
             {
             }
 
             // Only rows with ISL 0 are bounded here. Rows with any other ISL keep what was typed.
-            if (iv == 0 && !dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_Select))
+            if (isl == 0 && !dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_Select))
             {
                 if (IsHSColumn(col))
                 {
@@ -636,17 +636,17 @@ namespace Tiger
 
         private void dgvGasTable_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
         {
-            Int32 iv = 0;
+            Int32 isl = 0;
             try
             {
-                iv = (Int32)e.Row.Cells["ISL"].Value;
+                isl = (Int32)e.Row.Cells["ISL"].Value;
             }
             catch
             {
             }
 
             // Rows with ISL 0 cannot be deleted. A missing or non-Int32 ISL counts as 0.
-            if (iv == 0)
+            if (isl == 0)
             {
                 e.Cancel = true;
             }
