@@ -218,11 +218,11 @@ namespace Tiger
                 }
             }
 
-            String mnName = serialNo + "," + snapshotId;
-            TreeNode tn = tnSnapshots.Nodes["Snapshot," + mnName];
+            String snapshotKey = serialNo + "," + snapshotId;
+            TreeNode tn = tnSnapshots.Nodes["Snapshot," + snapshotKey];
             if (tn != null)
             {
-                _OpenSnapshotNodeKey = mnName;
+                _OpenSnapshotNodeKey = snapshotKey;
                 
                 String path_to_features = Configuration.Folders.SnapshotsRoot(serialNo);
                 path_to_features = Path.Combine(path_to_features, snapshotId);
@@ -241,7 +241,7 @@ namespace Tiger
 
                 if (_InstrumentSnapshot.Status.Model > 1)
                 {
-                    tn.Nodes.Add("SnapshotFeatures," + mnName, Language.Features);
+                    tn.Nodes.Add("SnapshotFeatures," + snapshotKey, Language.Features);
                 }
 
                 String path_to_logo = Configuration.Folders.SnapshotsRoot(serialNo);
@@ -252,7 +252,7 @@ namespace Tiger
                 {
                     _logoView.LoadFromFile(true, path_to_logo);
                     _logoView.SetSnapShot();
-                    tn.Nodes.Add("SnapshotLogo," + mnName, Language.Logo);
+                    tn.Nodes.Add("SnapshotLogo," + snapshotKey, Language.Logo);
                 }
                 catch (FileNotFoundException)
                 {
@@ -261,7 +261,7 @@ namespace Tiger
                 
                 _summaryView.SetSummary(_InstrumentSnapshot);
                 _summaryView.SetSnapShot();
-                tn.Nodes.Add("SnapshotSummary," + mnName, Language.Summary);
+                tn.Nodes.Add("SnapshotSummary," + snapshotKey, Language.Summary);
 
                 String path_to_config = Configuration.Folders.SnapshotsRoot(serialNo);
                 path_to_config = Path.Combine(path_to_config, snapshotId);
@@ -271,7 +271,7 @@ namespace Tiger
                 _ConfigSnapshot.Init(_InstrumentSnapshot);
                 _ConfigSnapshot.SetSnapShot();
                 
-                tn.Nodes.Add("SnapshotConfiguration," + mnName, Language.Configuration);
+                tn.Nodes.Add("SnapshotConfiguration," + snapshotKey, Language.Configuration);
 
                 if (_InstrumentSnapshot.Status.Model > 1)
                 {
@@ -287,10 +287,10 @@ namespace Tiger
                     _GastableSnapshot.SetSnapShot();
                     _ConfigSnapshot.LoadGastable(path_to_gastable_file);
 
-                    tn.Nodes.Add("SnapshotGastable," + mnName, Language.Gas_Table);
+                    tn.Nodes.Add("SnapshotGastable," + snapshotKey, Language.Gas_Table);
                 }
                 
-                TreeNode sessionsNode = tn.Nodes.Add("SnapshotSessions," + mnName, Language.Datalog);
+                TreeNode sessionsNode = tn.Nodes.Add("SnapshotSessions," + snapshotKey, Language.Datalog);
 
                 String path_to_datalog = Configuration.Folders.SnapshotsRoot(serialNo);
                 path_to_datalog = Path.Combine(path_to_datalog, snapshotId);
@@ -300,7 +300,7 @@ namespace Tiger
 
                 _SessionsView.Init(_InstrumentSnapshot, _InstrumentSnapshot.DatalogData,
                     Global.MyInstrument.online,
-                    sessionsNode, "SnapshotDatalog," + mnName);
+                    sessionsNode, "SnapshotDatalog," + snapshotKey);
                 _SessionsView.SetSnapshot(true,snapshotId);
                 _DatalogView.SetDatalog(false, _InstrumentSnapshot.DatalogData, _SessionsView.Sessions);
 
@@ -310,7 +310,7 @@ namespace Tiger
                     || _InstrumentSnapshot.InstrumentLicence.FeatureEnabled(InstrumentLicence.FeatureId.ProHAndS))
                     {
                     
-                        TreeNode handsNode = tn.Nodes.Add("SnapshotHandS," + mnName, Language.Health_and_Safety);
+                        TreeNode handsNode = tn.Nodes.Add("SnapshotHandS," + snapshotKey, Language.Health_and_Safety);
 
                         String path_to_hand = Configuration.Folders.SnapshotsRoot(serialNo);
                         path_to_hand = Path.Combine(path_to_hand, snapshotId);
