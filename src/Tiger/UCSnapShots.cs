@@ -426,8 +426,7 @@ namespace Tiger
                 for (int i = 0; i < grid1.Rows.Count; i++)
                 {
                     SourceGrid.Cells.Button b = (SourceGrid.Cells.Button)grid1[i, 3];
-                    RestoreButton rb = new RestoreButton(grid1, "");
-                    rb = (RestoreButton)b.Controller.FindController(rb.GetType());
+                    RestoreButton rb = (RestoreButton)b.Controller.FindController(typeof(RestoreButton));
                     b.View.ForeColor = Color.Black;
                     rb.Enabled = true;
                 }
@@ -444,8 +443,7 @@ namespace Tiger
             for (int i = 0; i < grid1.Rows.Count; i++)
             {
                 SourceGrid.Cells.Button b = (SourceGrid.Cells.Button)grid1[i, 3];
-                RestoreButton rb = new RestoreButton(grid1, "");
-                rb = (RestoreButton)b.Controller.FindController(rb.GetType());
+                RestoreButton rb = (RestoreButton)b.Controller.FindController(typeof(RestoreButton));
                 b.View.ForeColor = Color.Gray;
                 rb.Enabled = false;
             }
