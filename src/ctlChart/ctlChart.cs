@@ -83,7 +83,7 @@ namespace ctlChart
                 _magX = 1.0f;
                 _magY = 1.0f;
 
-                _datasource = (DataTable)value; 
+                _datasource = value; 
                 ZoomToFit();
             }
         }
@@ -625,10 +625,10 @@ namespace ctlChart
                 GraphicsPath p = new GraphicsPath();
                 p.AddEllipse
                     (
-                    (float)(x - (5 * _magX)),
-                    (float)(y - (5 * _magY)),
-                    (float)(10 * _magX),
-                    (float)(10.0F * _magY)
+                    x - (5 * _magX),
+                    y - (5 * _magY),
+                    10 * _magX,
+                    10.0F * _magY
                     );
                 g.DrawPath(Pens.Red, p);
             }
@@ -740,7 +740,7 @@ namespace ctlChart
                         double ylevel = (double)row[3];
                         // A NaN reading is not plotted and breaks the line, so no segment is drawn
                         // across the gap.
-                        if (Double.IsNaN((double)ylevel))
+                        if (Double.IsNaN(ylevel))
                         {
                             nanvalue = true;
                         }
@@ -933,11 +933,11 @@ namespace ctlChart
 
             // Scale limits are clamped to the range captured by SetScrollBars, so panning or
             // recentring can never go past the full-data view.
-            if (_vaxis.Minimum < (double)(vertical_min / 1000.0))
+            if (_vaxis.Minimum < vertical_min / 1000.0)
             {
                 _vaxis.Minimum = ((double)vertical_min / 1000.0);
             }
-            if (_vaxis.Maximum > (double)(vertical_max / 1000.0))
+            if (_vaxis.Maximum > vertical_max / 1000.0)
             {
                 _vaxis.Maximum = ((double)vertical_max / 1000.0);
             }
