@@ -289,8 +289,7 @@ namespace ctlChart
                 // sits at the left edge.
                 if (moved_horz)
                 {
-                    DateTime centre_point = datetime;
-                    DateTime newmin = centre_point;
+                    DateTime newmin = datetime;
                     DateTime newmax = newmin + (_haxis.MaximumAxisDate - _haxis.MinimumAxisDate);
                     _haxis.AdjustScale(newmin, newmax);
                     xpos = _haxis.GetPixel(datetime);
@@ -347,8 +346,6 @@ namespace ctlChart
 
         void CtlChart_MouseMove(object sender, MouseEventArgs e)
         {
-            Point p = new Point(e.X, e.Y);
-
             switch (_mouseMode)
             {
                 case MouseModes.zoomarea:
@@ -641,7 +638,6 @@ namespace ctlChart
         {
             PointF ps = new PointF(x, (float)_rectGraph.Top);
             PointF pe = new PointF(x, (float)_rectGraph.Bottom);
-            GraphicsPath p = new GraphicsPath();
 
             g.DrawLine(Pens.Green, ps, pe);
         }
