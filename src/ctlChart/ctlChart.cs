@@ -498,11 +498,11 @@ namespace ctlChart
             requested_date = _haxis.GetTime((int)x);
 
             // These sentinels remain only if no visited row had a parsable reading.
-            nearest_xpos = -0x7fffffff;
+            nearest_xpos = -int.MaxValue;
             nearest_sessionId = theSession.sessionNo;
             nearest_sessionRow = -1;
             nearest_datetime = requested_date;
-            nearest_reading = -0x7fffffff;
+            nearest_reading = -int.MaxValue;
             nearest_zoneName = theSession.zoneName;
 
             float read;
