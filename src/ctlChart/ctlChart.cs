@@ -490,9 +490,9 @@ namespace ctlChart
             out float nearest_reading,
             out string nearest_zoneName)
         {
-            // psession is the last row whose reading parsed. Rows with unparsable readings are
+            // parsedRow is the last row whose reading parsed. Rows with unparsable readings are
             // passed over for the result, but their dates still steer the search.
-            int psession = -1;
+            int parsedRow = -1;
 
             DateTime requested_date;
             requested_date = _haxis.GetTime((int)x);
@@ -512,7 +512,7 @@ namespace ctlChart
 
             int big_step = count;
             DateTime last_date = requested_date;
-            int last_position = psession;
+            int last_position = parsedRow;
             DateTime read_date = requested_date;
             int last_direction = 0;
             int read_direction=0;
@@ -538,7 +538,7 @@ namespace ctlChart
                     {
                         nearest_xpos = _haxis.GetPixel(read_date);
                         nearest_datetime = read_date;
-                        psession = position;
+                        parsedRow = position;
                         nearest_reading = read;
                     }
 
@@ -546,7 +546,7 @@ namespace ctlChart
                     {
                         if (position >= count - 1)
                         {
-                            nearest_sessionRow = psession;
+                            nearest_sessionRow = parsedRow;
                             return;
                         }
                         position = position + big_step;
@@ -556,7 +556,7 @@ namespace ctlChart
                     {
                         if (position == 0)
                         {
-                          nearest_sessionRow = psession;
+                          nearest_sessionRow = parsedRow;
                             return;
                         }
                         position = position - big_step;
@@ -566,7 +566,7 @@ namespace ctlChart
                     {
                         if (read_date == requested_date)
                         {
-                            nearest_sessionRow = psession;
+                            nearest_sessionRow = parsedRow;
                             return;
                         }
                     }
@@ -594,14 +594,14 @@ namespace ctlChart
                                 return;
                             }
                         }
-                        row = DataSource.Rows[psession];
-                        nearest_sessionRow = psession;
+                        row = DataSource.Rows[parsedRow];
+                        nearest_sessionRow = parsedRow;
                         nearest_datetime = DateTime.Parse((string)row[0]);
                         nearest_xpos = _haxis.GetPixel(nearest_datetime);
                         return;
                     }
                     last_date = read_date;
-                    last_position = psession;
+                    last_position = parsedRow;
                     last_direction = read_direction;
                 }
             }
