@@ -666,8 +666,8 @@ namespace ctlChart
             g.ResetTransform();
             g.ResetClip();
 
-            SolidBrush greyboxbrush = new SolidBrush(Color.White);
-            g.FillRectangle(greyboxbrush, _rectGraph);
+            SolidBrush whitebrush = new SolidBrush(Color.White);
+            g.FillRectangle(whitebrush, _rectGraph);
 
             g.SmoothingMode = SmoothingMode.None;
             GraphicsPath p = new GraphicsPath();
