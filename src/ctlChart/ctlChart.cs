@@ -157,15 +157,14 @@ namespace ctlChart
 
           Font f = new Font("Courier", 8*_magX);
           float Top = this.ClientRectangle.Top + 2;
-          float pos_x = x;
 
           // The text starts 20 pixels left of the marker, with one line each for the reading, the
           // zone and the time.
-          g.DrawString(theSession.GasUOM + ": " + reading.ToString(), f, Brushes.Black, pos_x - 20, Top);
+          g.DrawString(theSession.GasUOM + ": " + reading.ToString(), f, Brushes.Black, x - 20, Top);
           Top = Top + f.Height; 
-          g.DrawString(theSession.zoneName, f, Brushes.Black, pos_x - 20, Top);
+          g.DrawString(theSession.zoneName, f, Brushes.Black, x - 20, Top);
           Top = Top + f.Height; 
-          g.DrawString(time, f, Brushes.Black, pos_x - 20, Top);
+          g.DrawString(time, f, Brushes.Black, x - 20, Top);
           f.Dispose();
         }
 
