@@ -170,8 +170,6 @@ namespace ctlChart
 
         void CtlChart_MouseClick(object sender, MouseEventArgs e)
         {
-            Point p = new Point(e.X, e.Y);
-
             switch (_mouseMode)
             {
                 case MouseModes.zoomarea:
@@ -200,7 +198,7 @@ namespace ctlChart
                             // No reading can be picked before a session and its table are given.
                             if (theSession == null || DataSource == null)
                                 break;
-                            float x = p.X;
+                            float x = e.X;
                             float xpos;
                             string sessionId;
                             int sessionRow;
