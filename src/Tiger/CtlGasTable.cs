@@ -128,7 +128,7 @@ namespace Tiger
             IntPtr handle = this.dgvGasTable.Handle;
             // Mono raises no DefaultValuesNeeded, so a row added through the grid's new row takes
             // ISL 1 from the table.
-            table.Columns["ISL"].DefaultValue = (Int32)1;
+            table.Columns["ISL"].DefaultValue = 1;
             this.dgvGasTable.DataSource = table;
 
             // Each load starts read-only with the insert/delete menu unchecked, so the two stay in
@@ -520,12 +520,12 @@ namespace Tiger
             Int32 row = e.RowIndex;
             Int32 col = e.ColumnIndex;
 
-            Int32 iv = 0;
+            Int32 isl = 0;
             try
             {
-                // A missing or non-Int32 value leaves iv at 0, so such rows are treated like ISL 0
+                // A missing or non-Int32 value leaves isl at 0, so such rows are treated like ISL 0
                 // rows.
-                iv = (Int32)dgvGasTable.Rows[row].Cells["ISL"].Value;
+                isl = (Int32)dgvGasTable.Rows[row].Cells["ISL"].Value;
             }
             catch
             {
@@ -533,7 +533,7 @@ namespace Tiger
 
             // On rows with ISL 0, only the Select, exposure limit and alarm columns may be edited.
             // An edit in any other column is cancelled.
-            if (iv == 0 && !dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_Select))
+            if (isl == 0 && !dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_Select))
             {
                 if (IsHSColumn(col))
                 {
@@ -552,17 +552,17 @@ namespace Tiger
             Int32 row = e.RowIndex;
             Int32 col = e.ColumnIndex;
 
-            Int32 iv = 0;
+            Int32 isl = 0;
             try
             {
-                iv = (Int32)dgvGasTable.Rows[row].Cells["ISL"].Value;
+                isl = (Int32)dgvGasTable.Rows[row].Cells["ISL"].Value;
             }
             catch
             {
             }
 
             // Only rows with ISL 0 are bounded here. Rows with any other ISL keep what was typed.
-            if (iv == 0 && !dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_Select))
+            if (isl == 0 && !dgvGasTable.Columns[col].Name.Equals(Language.GT_COL_Select))
             {
                 if (IsHSColumn(col))
                 {
@@ -631,22 +631,22 @@ namespace Tiger
         private void dgvGasTable_DefaultValuesNeeded(object sender, DataGridViewRowEventArgs e)
         {
             // New rows get ISL 1, so they fall outside the ISL 0 edit and delete restrictions.
-            e.Row.Cells["ISL"].Value = (Int32)1;
+            e.Row.Cells["ISL"].Value = 1;
         }
 
         private void dgvGasTable_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
         {
-            Int32 iv = 0;
+            Int32 isl = 0;
             try
             {
-                iv = (Int32)e.Row.Cells["ISL"].Value;
+                isl = (Int32)e.Row.Cells["ISL"].Value;
             }
             catch
             {
             }
 
             // Rows with ISL 0 cannot be deleted. A missing or non-Int32 ISL counts as 0.
-            if (iv == 0)
+            if (isl == 0)
             {
                 e.Cancel = true;
             }
@@ -689,7 +689,7 @@ namespace Tiger
                 // The new row shown while inserting is not a gas.
                 if (dgvGasTable.Rows[i].IsNewRow)
                     continue;
-                this.dgvGasTable[Language.GT_COL_Select, i].Value = (Boolean)true;
+                this.dgvGasTable[Language.GT_COL_Select, i].Value = true;
             }
         }
 
@@ -703,7 +703,7 @@ namespace Tiger
                 // case) and rows whose gas name is not a string.
                 if (dgvGasTable[Language.GT_COL_Gas_name, i].Value.GetType() == "Isobutylene".GetType() &&
                     !(String.Compare("Isobutylene", ((String)dgvGasTable[Language.GT_COL_Gas_name, i].Value), true) == 0))
-                    this.dgvGasTable[Language.GT_COL_Select, i].Value = (Boolean)false;
+                    this.dgvGasTable[Language.GT_COL_Select, i].Value = false;
             }
         }
     }

@@ -83,7 +83,7 @@ namespace ctlChart
                 _magX = 1.0f;
                 _magY = 1.0f;
 
-                _datasource = (DataTable)value; 
+                _datasource = value; 
                 ZoomToFit();
             }
         }
@@ -157,22 +157,19 @@ namespace ctlChart
 
           Font f = new Font("Courier", 8*_magX);
           float Top = this.ClientRectangle.Top + 2;
-          float pos_x = x;
 
           // The text starts 20 pixels left of the marker, with one line each for the reading, the
           // zone and the time.
-          g.DrawString(theSession.GasUOM + ": " + reading.ToString(), f, Brushes.Black, pos_x - 20, Top);
+          g.DrawString(theSession.GasUOM + ": " + reading.ToString(), f, Brushes.Black, x - 20, Top);
           Top = Top + f.Height; 
-          g.DrawString(theSession.zoneName, f, Brushes.Black, pos_x - 20, Top);
+          g.DrawString(theSession.zoneName, f, Brushes.Black, x - 20, Top);
           Top = Top + f.Height; 
-          g.DrawString(time, f, Brushes.Black, pos_x - 20, Top);
+          g.DrawString(time, f, Brushes.Black, x - 20, Top);
           f.Dispose();
         }
 
         void CtlChart_MouseClick(object sender, MouseEventArgs e)
         {
-            Point p = new Point(e.X, e.Y);
-
             switch (_mouseMode)
             {
                 case MouseModes.zoomarea:
@@ -201,7 +198,7 @@ namespace ctlChart
                             // No reading can be picked before a session and its table are given.
                             if (theSession == null || DataSource == null)
                                 break;
-                            float x = p.X;
+                            float x = e.X;
                             float xpos;
                             string sessionId;
                             int sessionRow;
@@ -289,8 +286,7 @@ namespace ctlChart
                 // sits at the left edge.
                 if (moved_horz)
                 {
-                    DateTime centre_point = datetime;
-                    DateTime newmin = centre_point;
+                    DateTime newmin = datetime;
                     DateTime newmax = newmin + (_haxis.MaximumAxisDate - _haxis.MinimumAxisDate);
                     _haxis.AdjustScale(newmin, newmax);
                     xpos = _haxis.GetPixel(datetime);
@@ -347,8 +343,6 @@ namespace ctlChart
 
         void CtlChart_MouseMove(object sender, MouseEventArgs e)
         {
-            Point p = new Point(e.X, e.Y);
-
             switch (_mouseMode)
             {
                 case MouseModes.zoomarea:
@@ -493,19 +487,19 @@ namespace ctlChart
             out float nearest_reading,
             out string nearest_zoneName)
         {
-            // psession is the last row whose reading parsed. Rows with unparsable readings are
+            // parsedRow is the last row whose reading parsed. Rows with unparsable readings are
             // passed over for the result, but their dates still steer the search.
-            int psession = -1;
+            int parsedRow = -1;
 
             DateTime requested_date;
             requested_date = _haxis.GetTime((int)x);
 
             // These sentinels remain only if no visited row had a parsable reading.
-            nearest_xpos = -0x7fffffff;
+            nearest_xpos = -int.MaxValue;
             nearest_sessionId = theSession.sessionNo;
             nearest_sessionRow = -1;
             nearest_datetime = requested_date;
-            nearest_reading = -0x7fffffff;
+            nearest_reading = -int.MaxValue;
             nearest_zoneName = theSession.zoneName;
 
             float read;
@@ -515,7 +509,7 @@ namespace ctlChart
 
             int big_step = count;
             DateTime last_date = requested_date;
-            int last_position = psession;
+            int last_position = parsedRow;
             DateTime read_date = requested_date;
             int last_direction = 0;
             int read_direction=0;
@@ -541,7 +535,7 @@ namespace ctlChart
                     {
                         nearest_xpos = _haxis.GetPixel(read_date);
                         nearest_datetime = read_date;
-                        psession = position;
+                        parsedRow = position;
                         nearest_reading = read;
                     }
 
@@ -549,7 +543,7 @@ namespace ctlChart
                     {
                         if (position >= count - 1)
                         {
-                            nearest_sessionRow = psession;
+                            nearest_sessionRow = parsedRow;
                             return;
                         }
                         position = position + big_step;
@@ -559,7 +553,7 @@ namespace ctlChart
                     {
                         if (position == 0)
                         {
-                          nearest_sessionRow = psession;
+                          nearest_sessionRow = parsedRow;
                             return;
                         }
                         position = position - big_step;
@@ -569,7 +563,7 @@ namespace ctlChart
                     {
                         if (read_date == requested_date)
                         {
-                            nearest_sessionRow = psession;
+                            nearest_sessionRow = parsedRow;
                             return;
                         }
                     }
@@ -597,14 +591,14 @@ namespace ctlChart
                                 return;
                             }
                         }
-                        row = DataSource.Rows[psession];
-                        nearest_sessionRow = psession;
+                        row = DataSource.Rows[parsedRow];
+                        nearest_sessionRow = parsedRow;
                         nearest_datetime = DateTime.Parse((string)row[0]);
                         nearest_xpos = _haxis.GetPixel(nearest_datetime);
                         return;
                     }
                     last_date = read_date;
-                    last_position = psession;
+                    last_position = parsedRow;
                     last_direction = read_direction;
                 }
             }
@@ -625,10 +619,10 @@ namespace ctlChart
                 GraphicsPath p = new GraphicsPath();
                 p.AddEllipse
                     (
-                    (float)(x - (5 * _magX)),
-                    (float)(y - (5 * _magY)),
-                    (float)(10 * _magX),
-                    (float)(10.0F * _magY)
+                    x - (5 * _magX),
+                    y - (5 * _magY),
+                    10 * _magX,
+                    10.0F * _magY
                     );
                 g.DrawPath(Pens.Red, p);
             }
@@ -641,7 +635,6 @@ namespace ctlChart
         {
             PointF ps = new PointF(x, (float)_rectGraph.Top);
             PointF pe = new PointF(x, (float)_rectGraph.Bottom);
-            GraphicsPath p = new GraphicsPath();
 
             g.DrawLine(Pens.Green, ps, pe);
         }
@@ -670,8 +663,8 @@ namespace ctlChart
             g.ResetTransform();
             g.ResetClip();
 
-            SolidBrush greyboxbrush = new SolidBrush(Color.White);
-            g.FillRectangle(greyboxbrush, _rectGraph);
+            SolidBrush whitebrush = new SolidBrush(Color.White);
+            g.FillRectangle(whitebrush, _rectGraph);
 
             g.SmoothingMode = SmoothingMode.None;
             GraphicsPath p = new GraphicsPath();
@@ -740,7 +733,7 @@ namespace ctlChart
                         double ylevel = (double)row[3];
                         // A NaN reading is not plotted and breaks the line, so no segment is drawn
                         // across the gap.
-                        if (Double.IsNaN((double)ylevel))
+                        if (Double.IsNaN(ylevel))
                         {
                             nanvalue = true;
                         }
@@ -933,11 +926,11 @@ namespace ctlChart
 
             // Scale limits are clamped to the range captured by SetScrollBars, so panning or
             // recentring can never go past the full-data view.
-            if (_vaxis.Minimum < (double)(vertical_min / 1000.0))
+            if (_vaxis.Minimum < vertical_min / 1000.0)
             {
                 _vaxis.Minimum = ((double)vertical_min / 1000.0);
             }
-            if (_vaxis.Maximum > (double)(vertical_max / 1000.0))
+            if (_vaxis.Maximum > vertical_max / 1000.0)
             {
                 _vaxis.Maximum = ((double)vertical_max / 1000.0);
             }
